@@ -138,7 +138,7 @@ namespace IntegrationCore
 
                         serializer.Serialize(streamSaleResult, saleResult);
 
-                        strResult = UtilGMP.DefaultEncoding.GetString(arrRead);
+                        strResult = Encoding.UTF8.GetString(arrRead);
                         strResult = strResult.TrimEnd('\0');
 
                         // fcrError is still None here, so this response reports success whatever
@@ -193,7 +193,7 @@ namespace IntegrationCore
 
                         serializer.Serialize(streamFiscalRef, fiscalRef);
 
-                        strResult = UtilGMP.DefaultEncoding.GetString(arrRead);
+                        strResult = Encoding.UTF8.GetString(arrRead);
                         strResult = strResult.TrimEnd('\0');
 
                         fcrError = FcrError.None;
@@ -226,7 +226,7 @@ namespace IntegrationCore
 
                         serializer.Serialize(streamZDetail, zDetail);
 
-                        strResult = UtilGMP.DefaultEncoding.GetString(arrRead);
+                        strResult = Encoding.UTF8.GetString(arrRead);
                         strResult = strResult.TrimEnd('\0');
 
                         strResult = PrepareResponse(zResponse.ResponseError, strResult);

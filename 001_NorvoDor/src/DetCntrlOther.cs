@@ -18,7 +18,7 @@ namespace NorvoDor
         private Button btnXReport, btnZReport, btnZDetail;
         private Button btnLogin, btnLogout, btnPrintSlip, btnGraphicLogo, btnTranFile;
         private CheckBox chkOldCr;
-        private Button btnOpenDrawer;
+        private Button btnOpenDrawer, btnBankOpts;
 
         private static DetCntrlOther thisIntance = null;
         public DetCntrlOther()
@@ -30,6 +30,7 @@ namespace NorvoDor
             this.SetOtherButtonStyle(btnXReport); this.SetOtherButtonStyle(btnZReport); this.SetOtherButtonStyle(btnZDetail);
             this.SetOtherButtonStyle(btnLogin); this.SetOtherButtonStyle(btnLogout); this.SetOtherButtonStyle(btnPrintSlip);
             this.SetOtherButtonStyle(btnGraphicLogo); this.SetOtherButtonStyle(btnTranFile); this.SetOtherButtonStyle(btnOpenDrawer);
+            this.SetOtherButtonStyle(btnBankOpts);
         }
 
         private void SetOtherButtonStyle(Button btnOther)
@@ -68,6 +69,7 @@ namespace NorvoDor
             this.btnTranFile = new System.Windows.Forms.Button();
             this.chkOldCr = new System.Windows.Forms.CheckBox();
             this.btnOpenDrawer = new System.Windows.Forms.Button();
+            this.btnBankOpts = new System.Windows.Forms.Button();
             this.SuspendLayout();
 
             // btnFiscalRef
@@ -206,7 +208,17 @@ namespace NorvoDor
             this.btnOpenDrawer.UseVisualStyleBackColor = true;
             this.btnOpenDrawer.Click += new System.EventHandler(this.btnOpenDrawer_Click);
 
+            // btnBankOpts
+            this.btnBankOpts.Location = new System.Drawing.Point(13, 281);
+            this.btnBankOpts.Name = "btnBankOpts";
+            this.btnBankOpts.Size = new System.Drawing.Size(128, 64);
+            this.btnBankOpts.TabIndex = 29;
+            this.btnBankOpts.Text = "Banka İşlemleri";
+            this.btnBankOpts.UseVisualStyleBackColor = true;
+            this.btnBankOpts.Click += new System.EventHandler(this.btnBankOpts_Click);
+
             // DetCntrlOther
+            this.Controls.Add(this.btnBankOpts);
             this.Controls.Add(this.btnOpenDrawer);
             this.Controls.Add(this.chkOldCr);
             this.Controls.Add(this.btnTranFile);
@@ -421,9 +433,8 @@ namespace NorvoDor
                 List<LineStyle> formats             = slipInput.GetFormats();
                 SlipInfo slipInfo                   = new SlipInfo();
 
-                // formats is indexed by the position in lines, so both must have the same count.
-                // Empty lines are dropped, but their formats stay aligned because the index is
-                // kept.
+                // formats is indexed by the position in lines. Both skip the empty rows, so each
+                // line keeps its own row's style.
                 for (int i = 0; i < lines.Count; i++)
                 {
                     var line = lines[i];
@@ -468,9 +479,6 @@ namespace NorvoDor
             }
         }
 
-        /// <summary>
-        /// No button in this panel is wired to this handler.
-        /// </summary>
         private void btnBankOpts_Click(object sender, EventArgs e)
         {
             InputBankOperation bankInput        = new InputBankOperation();

@@ -266,11 +266,13 @@ namespace NorvoDor
             // rtbQuickStart
             // 
             this.rtbQuickStart.Font = new System.Drawing.Font("Courier New", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(162)));
+            this.rtbQuickStart.HideSelection = false;
             this.rtbQuickStart.Location = new System.Drawing.Point(14, 13);
             this.rtbQuickStart.Name = "rtbQuickStart";
             this.rtbQuickStart.Size = new System.Drawing.Size(760, 519);
             this.rtbQuickStart.TabIndex = 0;
             this.rtbQuickStart.Text = resources.GetString("rtbQuickStart.Text");
+            this.rtbQuickStart.WordWrap = false;
             // 
             // rtbResult
             // 

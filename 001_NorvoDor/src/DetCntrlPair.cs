@@ -411,8 +411,8 @@ namespace NorvoDor
                 return;
             InputList inputOperationCode = new InputList();
             List<string> stringList = new List<string>();
-            // Each entry starts with its operation code. The selected entry text is passed as it
-            // is to BankOpts.
+            // Each entry starts with its operation code, and the leading digit of the chosen entry
+            // is sent to BankOpts as the operation type.
             stringList.Add("2-Iptal");
             stringList.Add("4-İade");
             stringList.Add("6-Ön Provizyon");
@@ -421,7 +421,7 @@ namespace NorvoDor
             SelectIndexToChngBgClr(SelecetedFunction.startBankOpts, SelecetedFunction.endBankOpts);
             if(inputOperationCode.ShowDialog() == DialogResult.OK)
             {
-                quickStart.BankOpts(inputOperationCode.GetValue());
+                quickStart.BankOpts(stringList[inputOperationCode.GetValue()][0] - 48);
             }
         }
 

@@ -1952,11 +1952,11 @@ namespace NorvoDor
         /// </summary>
         private void btnGetSettings_Click(object sender, EventArgs e)
         {
-            FcrError err = FcrError.NoError;
+            FcrError err = FcrError.None;
             HeadBlock headReq = GetHeadItems();
-            SettingData settingData = CoreApi.GetInstance().TrySettingUpload(ref err, headReq);
+            SettingData settingData = CoreApi.GetInstance().TrySettingUpload(out err, headReq);
 
-            if (err == FcrError.NoError)
+            if (err == FcrError.None)
             {
                 string str = "";
 

@@ -1301,7 +1301,7 @@ namespace NorvoDor
                 {
 
                     Adjustment adj = (Adjustment)lvGroup.Tag;
-                    if (adj.AdjType == AdjustmentType.Discount)
+                    if (adj.AdjType == AdjustmentType.DiscountByAmount)
                     {
                         // Both percent and amount subtotal adjustments reach here already
                         // converted: SubtotalDiscount stores the computed amount with type
@@ -1437,7 +1437,7 @@ namespace NorvoDor
                 for (int i = 0; i < (int)numerRepeatCount.Value; ++i)
                 {
                     rsltDetail = CoreApi.GetInstance().TrySale(sData, true);
-                    if (rsltDetail == null || rsltDetail.ResponseError != FcrError.Passed)
+                    if (rsltDetail == null || rsltDetail.ResponseError != FcrError.None)
                     {
                         break;
                     }
@@ -1451,7 +1451,7 @@ namespace NorvoDor
             }
             // rsltDetail is read without a null check here. Repeat mode can leave it null after
             // its break.
-            if (rsltDetail.ResponseError == FcrError.Passed)
+            if (rsltDetail.ResponseError == FcrError.None)
             {
                 listViewDetail.Groups.Clear();
                 listViewDetail.Items.Clear();
@@ -1468,7 +1468,7 @@ namespace NorvoDor
             else
             {
                 FcrError err = rsltDetail.ResponseError;
-                if (err == FcrError.AlreadyRecorded)
+                if (err == FcrError.ReferenceNumberUsedBefore)
                 {
                     // The device reports this reference number as already used and returns the
                     // last one it recorded. Showing it lets the cashier pick a fresh number.
@@ -1500,7 +1500,7 @@ namespace NorvoDor
             trnsItems.Add(new TransactionItem(2, 5, 2.50M));
             trnsItems.Add(new TransactionItem(2, 6, 2.50M));
 
-            trnsItems[1].ItemAdjustment = new Adjustment(AdjustmentType.Discount, 0.50M);
+            trnsItems[1].ItemAdjustment = new Adjustment(AdjustmentType.DiscountByAmount, 0.50M);
             decimal totalAmount = 0;
             for (int i = 0; i < trnsItems.Count; ++i)
             {
@@ -1509,13 +1509,13 @@ namespace NorvoDor
                 if (trnsItems[i].ItemAdjustment != null)
                 {
                     decimal adamount = trnsItems[i].ItemAdjustment.AdjustmentValue;
-                    if (trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.Percent ||
-                        trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.SurchargePercent)
+                    if (trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.DiscountByPercent ||
+                        trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.SurchargeByPercent)
                     {
                         adamount = Math.Round(itemAmount * (trnsItems[i].ItemAdjustment.AdjustmentValue / 100), 2);
                     }
-                    if (trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.Percent ||
-                        trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.Discount)
+                    if (trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.DiscountByPercent ||
+                        trnsItems[i].ItemAdjustment.AdjType == AdjustmentType.DiscountByAmount)
                     {
                         totalAmount -= adamount;
                     }
@@ -1553,7 +1553,7 @@ namespace NorvoDor
         /// </summary>
         private void ShowResult(ResultDetails resultDetails)
         {
-            if (resultDetails == null || resultDetails.ResponseError != FcrError.Passed)
+            if (resultDetails == null || resultDetails.ResponseError != FcrError.None)
             {
                 return;
             }
@@ -1788,13 +1788,13 @@ namespace NorvoDor
                     if (trnsItem.ItemAdjustment != null && trnsItem.ItemAdjustment.AdjustmentValue > 0)
                     {
                         decimal adamount = trnsItem.ItemAdjustment.AdjustmentValue;
-                        if (trnsItem.ItemAdjustment.AdjType == AdjustmentType.Percent ||
-                            trnsItem.ItemAdjustment.AdjType == AdjustmentType.SurchargePercent)
+                        if (trnsItem.ItemAdjustment.AdjType == AdjustmentType.DiscountByPercent ||
+                            trnsItem.ItemAdjustment.AdjType == AdjustmentType.SurchargeByPercent)
                         {
                             adamount = Math.Round(amount * (trnsItem.ItemAdjustment.AdjustmentValue / 100), 2);
                         }
-                        if (trnsItem.ItemAdjustment.AdjType == AdjustmentType.Percent ||
-                            trnsItem.ItemAdjustment.AdjType == AdjustmentType.Discount)
+                        if (trnsItem.ItemAdjustment.AdjType == AdjustmentType.DiscountByPercent ||
+                            trnsItem.ItemAdjustment.AdjType == AdjustmentType.DiscountByAmount)
                         {
                             subTotal -= adamount;
                         }
@@ -1809,11 +1809,11 @@ namespace NorvoDor
 
                     Adjustment adj = (Adjustment)lvGroup.Tag;
                     decimal adamount = adj.AdjustmentValue;
-                    if (adj.AdjType == AdjustmentType.Percent || adj.AdjType == AdjustmentType.SurchargePercent)
+                    if (adj.AdjType == AdjustmentType.DiscountByPercent || adj.AdjType == AdjustmentType.SurchargeByPercent)
                     {
                         adamount = Math.Round(subTotal * (adj.AdjustmentValue / 100), 2);
                     }
-                    if (adj.AdjType == AdjustmentType.Discount || adj.AdjType == AdjustmentType.Percent)
+                    if (adj.AdjType == AdjustmentType.DiscountByAmount || adj.AdjType == AdjustmentType.DiscountByPercent)
                     {
                         subTotal -= adamount;
                     }
@@ -1945,12 +1945,12 @@ namespace NorvoDor
                     TransactionItem trnsItem = (TransactionItem)lvGroup.Tag;
                     if (trnsItem.ItemAdjustment == null || (0 == trnsItem.ItemAdjustment.AdjustmentValue))
                     {
-                        AdjustmentType adType = AdjustmentType.Discount;
+                        AdjustmentType adType = AdjustmentType.DiscountByAmount;
                         decimal adivalue = userValue;
                         string label = "İNDİRİM";
                         if (!txtInput.Text.Contains(','))
                         {
-                            adType = AdjustmentType.Percent;
+                            adType = AdjustmentType.DiscountByPercent;
                             decimal amount = Math.Round(trnsItem.UnitPrice * trnsItem.Quantity, 2);
                             adivalue = Math.Round(amount * (userValue / 100), 2);
                             // The {0:D2} format pads the integer percent, so 5 shows as "%05".
@@ -2164,12 +2164,12 @@ namespace NorvoDor
             if (Decimal.TryParse(txtInput.Text, out userValue))
             {
                 decimal adivalue = Math.Round(userValue, 2);
-                AdjustmentType adType = AdjustmentType.Discount;
+                AdjustmentType adType = AdjustmentType.DiscountByAmount;
                 decimal amount = adivalue;
                 string label = "AT İNDİRİM";
                 if (!txtInput.Text.Contains(','))
                 {
-                    adType = AdjustmentType.Percent;
+                    adType = AdjustmentType.DiscountByPercent;
                     decimal subTotal = GetSubtotal();
                     amount = Math.Round(subTotal * (userValue / 100), 2);
                     label = string.Format("AT İND. (%{0:D2})", (int)userValue);
@@ -2182,7 +2182,7 @@ namespace NorvoDor
                 ListViewGroup lvGroup = new ListViewGroup("");
                 basketStatus = BasketState.InPayment;
                 listViewDetail.Groups.Add(lvGroup);
-                lvGroup.Tag = new Adjustment(AdjustmentType.Discount, amount);
+                lvGroup.Tag = new Adjustment(AdjustmentType.DiscountByAmount, amount);
                 AddToBasket(adType, label, amount, lvGroup);
             }
         }
@@ -2195,12 +2195,12 @@ namespace NorvoDor
             if (Decimal.TryParse(txtInput.Text, out userValue))
             {
                 decimal adivalue = Math.Round(userValue, 2);
-                AdjustmentType adType = AdjustmentType.Surcharge;
+                AdjustmentType adType = AdjustmentType.SurchargeByAmount;
                 decimal amount = adivalue;
                 string label = "AT ARTTIRIM";
                 if (!txtInput.Text.Contains(','))
                 {
-                    adType = AdjustmentType.SurchargePercent;
+                    adType = AdjustmentType.SurchargeByPercent;
                     decimal subTotal = GetSubtotal();
                     amount = Math.Round(subTotal * (userValue / 100), 2);
                     label = string.Format("AT ART. (%{0:D2})", (int)userValue);
@@ -2213,7 +2213,7 @@ namespace NorvoDor
                 ListViewGroup lvGroup = new ListViewGroup("");
                 basketStatus = BasketState.InPayment;
                 listViewDetail.Groups.Add(lvGroup);
-                lvGroup.Tag = new Adjustment(AdjustmentType.Surcharge, amount);
+                lvGroup.Tag = new Adjustment(AdjustmentType.SurchargeByAmount, amount);
                 AddToBasket(adType, label, amount, lvGroup);
             }
         }
@@ -2237,12 +2237,12 @@ namespace NorvoDor
                     TransactionItem trnsItem = (TransactionItem)lvGroup.Tag;
                     if (trnsItem.ItemAdjustment == null || (0 == trnsItem.ItemAdjustment.AdjustmentValue))
                     {
-                        AdjustmentType adType = AdjustmentType.Surcharge;
+                        AdjustmentType adType = AdjustmentType.SurchargeByAmount;
                         decimal adivalue = userValue;
                         string label = "ARTTIRIM";
                         if (!txtInput.Text.Contains(','))
                         {
-                            adType = AdjustmentType.SurchargePercent;
+                            adType = AdjustmentType.SurchargeByPercent;
                             decimal amount = Math.Round(trnsItem.UnitPrice * trnsItem.Quantity, 2);
                             adivalue = Math.Round(amount * (userValue / 100), 2);
                             label = string.Format("ARTTIRIM (%{0:D2})", (int)userValue);
@@ -2262,7 +2262,7 @@ namespace NorvoDor
         /// </summary>
         private void AddToBasket(AdjustmentType adjustmentType, string label, decimal amount, ListViewGroup lvGroup)
         {
-            if (adjustmentType == AdjustmentType.Discount || adjustmentType == AdjustmentType.Percent)
+            if (adjustmentType == AdjustmentType.DiscountByAmount || adjustmentType == AdjustmentType.DiscountByPercent)
             {
                 amount = amount * (-1);
             }
@@ -2323,11 +2323,12 @@ namespace NorvoDor
         private void cmbSaleType_SelectedIndexChanged(object sender, EventArgs e)
         {
             IsAdvanceSale(false);
-            pnlSaleOptions.Controls.Clear();
             chkElektronicInvoice.Visible = false;
             chkElektronicInvoice.Checked = false;
             chkElektronicArchive.Visible = false;
             chkElektronicArchive.Checked = false;
+            // Cleared after the boxes are unticked, since their handlers add an invoice panel.
+            pnlSaleOptions.Controls.Clear();
             basketStatus = BasketState.Free;
             listViewDetail.Items.Clear();
             listViewDetail.Groups.Clear();
@@ -2372,12 +2373,13 @@ namespace NorvoDor
         }
 
         /// <summary>
-        /// Setting the other box clears it, which raises its own handler too, so the panel is
+        /// Ticking this box unticks the other, which raises its own handler too, so the panel is
         /// rebuilt twice. Only the last build stays.
         /// </summary>
         private void chkElektronicInvoice_CheckedChanged(object sender, EventArgs e)
         {
-            chkElektronicArchive.Checked = false;
+            if (chkElektronicInvoice.Checked)
+                chkElektronicArchive.Checked = false;
             pnlSaleOptions.Controls.Clear();
             OptPanelInvoice pnlInv = new OptPanelInvoice();
             if (chkElektronicInvoice.Checked)
@@ -2395,7 +2397,8 @@ namespace NorvoDor
 
         private void chkElektronicArchive_CheckedChanged(object sender, EventArgs e)
         {
-            chkElektronicInvoice.Checked = false;
+            if (chkElektronicArchive.Checked)
+                chkElektronicInvoice.Checked = false;
 
             pnlSaleOptions.Controls.Clear();
             OptPanelInvoice pnlInv = new OptPanelInvoice();
@@ -2424,10 +2427,10 @@ namespace NorvoDor
                 chkUndefinedSale.Enabled = true;
                 btnClearBasket.Enabled = true;
                 btnEnter.Enabled = true;
-                btnSection1.Enabled = true;
-                btnSection2.Enabled = true;
-                btnSection3.Enabled = true;
-                btnSection4.Enabled = true;
+                btnSection1.Enabled = btnSection1.Tag != null;
+                btnSection2.Enabled = btnSection2.Tag != null;
+                btnSection3.Enabled = btnSection3.Tag != null;
+                btnSection4.Enabled = btnSection4.Tag != null;
                 btnDiscount.Enabled = true;
                 btnSurcharge.Enabled = true;
                 btnDescription.Enabled = true;

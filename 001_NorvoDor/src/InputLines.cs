@@ -102,8 +102,7 @@ namespace NorvoDor
         }
 
         /// <summary>
-        /// Empty rows are skipped, so this list lines up with GetFormats only when no earlier row
-        /// is empty.
+        /// Empty rows are skipped, as in GetFormats, so the two lists line up.
         /// </summary>
         public List<string> GetMessages()
         {
@@ -120,20 +119,22 @@ namespace NorvoDor
         }
 
         /// <summary>
-        /// Returns one entry per row, including empty rows.
+        /// Returns one entry per non-empty row, in step with GetMessages.
         /// </summary>
         public List<LineStyle> GetFormats()
         {
             List<LineStyle> ret = new List<LineStyle>();
             for (int i = 0; i < chkInpLines.Count; i++)
             {
+                if (txtInpLines[i].Text.Length == 0)
+                    continue;
                 if (chkInpLines[i].Checked)
                 {
-                    ret.Add(LineStyle.LineBold);
+                    ret.Add(LineStyle.Bold);
                 }
                 else
                 {
-                    ret.Add(LineStyle.LineRegular);
+                    ret.Add(LineStyle.Normal);
                 }
             }
             return ret;

@@ -40,7 +40,7 @@ namespace NorvoDor
             PairResult result = capi.PairWithCr(ip, port, false);
             // Pairing counts as success only when the error code is OK and a non-empty fiscal id
             // came back.
-            if (result.ErrorCode == (int)FcrError.OK && 0 < result.FiscalId.Length)
+            if (result.ErrorCode == (int)FcrError.None && 0 < result.FiscalId.Length)
             {
                 ret = true;
             }
@@ -73,7 +73,7 @@ namespace NorvoDor
 
             // Only FcrError.OK gives true; any other error code is reduced to false.
             FcrError error = capi.TrySettingDownload(settings);
-            if (error == FcrError.OK)
+            if (error == FcrError.None)
                 ret = true;
             return ret;
         }
@@ -134,7 +134,7 @@ namespace NorvoDor
         {
             SaleData data = new SaleData();
             // Unlike TrySale, this sets CancelRcpt to PASSIVE and sets no cash or card payment.
-            data.CancelRcpt = ActivePassive.PASSIVE;
+            data.CancelRcpt = ActivePassive.Passive;
             data.HeadItems = headItems;
             data.RefNumber = refNum;
 
@@ -236,7 +236,7 @@ namespace NorvoDor
             bool ret = false;
             CoreApi capi = CoreApi.GetInstance();
             FcrError fcrErr = capi.LogIn(userId, strPassword);
-            if (fcrErr == FcrError.OK)
+            if (fcrErr == FcrError.None)
             {
                 ret = true;
             }
@@ -248,7 +248,7 @@ namespace NorvoDor
             bool ret = false;
             CoreApi capi = CoreApi.GetInstance();
             FcrError fcrErr = capi.LogOut();
-            if (fcrErr == FcrError.OK)
+            if (fcrErr == FcrError.None)
             {
                 ret = true;
             }

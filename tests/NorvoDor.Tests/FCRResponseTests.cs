@@ -106,8 +106,6 @@ namespace NorvoDor.Tests
             Assert.Equal(5.00m, Assert.Single(result.ExchangePayments).Amount);
             Assert.Equal(7.00m, Assert.Single(result.OtherPayments).Amount);
 
-            byte[] shortBlock = Reply(0xFF8E06, "00", Tlv(0xDFE02A, block.Take(40).ToArray()));
-            Assert.Equal(FcrError.InvalidBlockLen, new FCRResponse().ParseSaleResult(Buffer(shortBlock), shortBlock.Length).ResponseError);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace IntegrationCore
     ///   exchange count 1 + 7 each (currency 1, amount 6), other count 1 + 7 each (id 1, amount 6).
     ///   An item is type 1, PLU 3, section 1, name 20, quantity 3 (3 decimals), unit price 6, then
     ///   adjustment count 1 (0 or 1) and per adjustment its AdjustmentType 1 + value 6 (a percent
-    ///   as 2 decimals). In old-CR sale mode the register number goes out as 1111.
+    ///   as 2 decimals).
     /// - FF8A06 sale result: head and DFE008 only; the missing DFE02A tells it from a sale.
     /// - FF8A08 X / Z / Z detail: head, DFE02E (00, report type: 1 X, 2 Z, 0 Z detail), DF820B Z
     ///   number (2; below 0 goes as 0, meaning the last Z).
@@ -66,7 +66,6 @@ namespace IntegrationCore
         private const int LEN_REMOVE_MASK = 4;
         private const int MAX_LIST_COUNT = 99;
         private const int MAX_CASHIER_COUNT = 9999;
-        private const int OLD_CR_REGISTER_NUMBER = 1111;
 
         private static bool oldCrSaleMode = false;
         private int sequence;
@@ -91,7 +90,7 @@ namespace IntegrationCore
         }
 
         /// <summary>
-        /// Old registered-CR interface: fixed 11-byte PLU names, register number 1111 in sales.
+        /// Old registered-CR interface: fixed 11-byte PLU names.
         /// </summary>
         internal static bool OldCrSaleMode
         {
@@ -102,8 +101,7 @@ namespace IntegrationCore
         internal List<byte> PrepareSaleRequest(SaleData saleData)
         {
             List<byte> body = CommonFields();
-            HeadBlock head = saleData.HeadItems ?? new HeadBlock();
-            AddHead(body, head, oldCrSaleMode ? OLD_CR_REGISTER_NUMBER : head.RegisterNumber);
+            AddHead(body, saleData.HeadItems);
             body.AddRange(Number(CrTag.TAG_SALEREF_NUMBER, CrLength.LEN_REFERANS_NR, saleData.RefNumber));
             body.AddRange(UtilGMP.GetDataInTLV(CrTag.TAG_SALE_PARAMETERS, SaleParameters(saleData)));
 
@@ -378,14 +376,9 @@ namespace IntegrationCore
         private static void AddHead(List<byte> body, HeadBlock headItems)
         {
             HeadBlock head = headItems ?? new HeadBlock();
-            AddHead(body, head, head.RegisterNumber);
-        }
-
-        private static void AddHead(List<byte> body, HeadBlock head, int registerNumber)
-        {
             body.AddRange(Number(CrTag.TAG_MERCHANT_CODE, CrLength.LEN_MERCHANT_CODE, head.MerchantCode));
             body.AddRange(Number(CrTag.TAG_TERMINAL_CODE, CrLength.LEN_TERMINAL_CODE, head.TerminalCode));
-            body.AddRange(Number(CrTag.TAG_CASHIER_CODE, CrLength.LEN_CASHIER_CODE, registerNumber));
+            body.AddRange(Number(CrTag.TAG_CASHIER_CODE, CrLength.LEN_CASHIER_CODE, head.RegisterNumber));
             body.AddRange(Number(CrTag.TAG_PRODUCT_VERSION, CrLength.LEN_VERSION, head.ProductVersion));
             body.AddRange(Number(CrTag.TAG_SECTION_VERSION, CrLength.LEN_VERSION, head.SectionVersion));
             body.AddRange(Number(CrTag.TAG_VATGRUP_VERSION, CrLength.LEN_VERSION, head.VatGrpVersion));

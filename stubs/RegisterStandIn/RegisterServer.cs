@@ -57,6 +57,14 @@ namespace RegisterStandIn
 
         public bool KeyLocked { get { lock (stateLock) return keyLocked; } }
 
+        /// <summary>Number of the last closed Z report (0 before the first Z).</summary>
+        public int LastZNo { get { lock (stateLock) return closedDays.Count; } }
+
+        /// <summary>Cashier logged in, 0 when none.</summary>
+        public int LoggedCashier { get { lock (stateLock) return loggedCashier; } }
+
+        public int ProductCount { get { lock (stateLock) return store.Products.Count; } }
+
         /// <summary>Starts listening on 127.0.0.1:port (0 picks a free port) and returns at once.</summary>
         public void Start(int port)
         {
@@ -231,7 +239,7 @@ namespace RegisterStandIn
             Wire.TlvBcd(data, 0xDFE004, 3, store.ProductVersion);
             Wire.TlvBcd(data, 0xDFE008, 3, day.LastRef);
             List<byte> banks = new List<byte>(Wire.Bcd(Banks.Length, 1));
-            foreach (var b in Banks) { banks.AddRange(Wire.Bcd(b.Key, 2)); banks.AddRange(Wire.Fixed(b.Value, 24)); }
+            foreach (var b in Banks) { banks.AddRange(Wire.Bcd(b.Key, 2)); banks.AddRange(Wire.Fixed(b.Value, 24, 0x20)); }
             Wire.Tlv(data, 0xDFE026, banks);
             return "00";
         }

@@ -62,10 +62,12 @@ namespace RegisterStandIn
             return p;
         }
 
-        /// <summary>s in cp1254, cut to width bytes and padded with 0x00.</summary>
-        internal static byte[] Fixed(string s, int width)
+        /// <summary>s in cp1254, cut to width bytes and padded with pad (0x00; spaces for the printed names of
+        /// the bank list and Z detail, which the library reads untrimmed).</summary>
+        internal static byte[] Fixed(string s, int width, byte pad = 0)
         {
             byte[] b = new byte[width];
+            for (int i = 0; i < width; i++) b[i] = pad;
             byte[] t = Text.GetBytes(s ?? "");
             Array.Copy(t, b, Math.Min(t.Length, width));
             return b;

@@ -83,7 +83,7 @@ namespace RegisterStandIn
             for (int i = 0; i < 8; i++)
             {
                 Section s = store.FindSection(i + 1);
-                o.AddRange(Wire.Fixed(s != null ? s.Name : "", 24));
+                o.AddRange(Wire.Fixed(s != null ? s.Name : "", 24, 0x20));
             }
             foreach (decimal d in secQty) o.AddRange(Wire.Amount(d, 6, 3));
             foreach (decimal d in new[] { surcharge, discount, all, cash, other, card, drawer }) o.AddRange(Wire.Amount(d));
@@ -91,7 +91,7 @@ namespace RegisterStandIn
             for (int i = 0; i < 6; i++)
             {
                 Exchange x = store.FindExchange(i + 1);
-                o.AddRange(Wire.Fixed(x != null ? x.Name : "", 12));
+                o.AddRange(Wire.Fixed(x != null ? x.Name : "", 12, 0x20));
             }
             foreach (decimal d in exAmt) o.AddRange(Wire.Amount(d));
             foreach (decimal d in new[] { 0m, voidSale, 0m, invoiceTotal }) o.AddRange(Wire.Amount(d));

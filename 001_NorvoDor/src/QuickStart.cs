@@ -71,7 +71,7 @@ namespace NorvoDor
             settings.Products.Add(new CrProduct(1, "ELMA", 2.25m, 2, "1234"));
             settings.Products.Add(new CrProduct(2, "ARMUT", 3.50m, 2, "5678"));
 
-            // Only FcrError.OK gives true; any other error code is reduced to false.
+            // Only FcrError.None gives true; any other error code is reduced to false.
             FcrError error = capi.TrySettingDownload(settings);
             if (error == FcrError.None)
                 ret = true;
@@ -133,7 +133,7 @@ namespace NorvoDor
         internal void TryClearBasket(int refNum)
         {
             SaleData data = new SaleData();
-            // Unlike TrySale, this sets CancelRcpt to PASSIVE and sets no cash or card payment.
+            // Unlike TrySale, this sets CancelRcpt to Passive and sets no cash or card payment.
             data.CancelRcpt = ActivePassive.Passive;
             data.HeadItems = headItems;
             data.RefNumber = refNum;

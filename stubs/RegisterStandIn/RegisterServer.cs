@@ -254,6 +254,7 @@ namespace RegisterStandIn
         /// <summary>
         /// A sale (FF8A06 with DFE02A). Parameters DFE02E: second byte bit 0 set = cancel the receipt.
         /// A cancel records no sale; its reference then answers the result request with zero totals.
+        /// A provision code (DFE025, from a bank operation) is printed under the receipt's line.
         /// </summary>
         private string Sale(Message m, List<byte> data)
         {
@@ -294,6 +295,8 @@ namespace RegisterStandIn
                 if (loggedCashier >= 1 && loggedCashier <= 4) day.CashierTotals[loggedCashier - 1] += r.Total;
                 string kind = r.Invoice ? " FATURA" : r.Service ? " HIZMET" : m.Has(0xDFE060) ? " TAX FREE" : m.Has(0xDFE031) ? " AVANS" : "";
                 day.Line(string.Format("FIS {0:D4} REF {1:D6}{2}", r.DocNo, refNr, kind));
+                byte[] provision = m.Get(0xDFE025);
+                if (provision != null) day.Lines.Add("  PROVIZYON " + Wire.ReadText(provision, 0, provision.Length));
                 foreach (string l in r.Lines) day.Lines.Add(l);
                 byte[] msg = m.Get(0xDFE02B);
                 for (int i = 0; msg != null && i + 48 <= msg.Length; i += 48)

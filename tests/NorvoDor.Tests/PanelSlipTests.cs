@@ -28,44 +28,55 @@ namespace NorvoDor.Tests
         }
 
         /// <summary>
-        /// Runs click while a timer waits for the modal dialog of type T and hands it to onDialog,
-        /// which must close it. Returns whether the dialog was seen.
+        /// Runs click while a timer hands each modal dialog it opens to answer, which must close it.
+        /// Returns the dialogs seen.
         /// </summary>
-        static bool WithDialog<T>(Action click, Action<T> onDialog) where T : Form
+        static List<Form> Answering(Action click, Action<Form> answer)
         {
-            bool seen = false;
+            List<Form> seen = new List<Form>();
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (dlg == null) return;
-                timer.Stop();
-                seen = true;
-                onDialog(dlg);
+                foreach (Form dlg in Application.OpenForms.OfType<InputAbsParent>().Except(seen).ToList())
+                {
+                    seen.Add(dlg);
+                    answer(dlg);
+                }
             };
             timer.Start();
             try { click(); }
-            finally { timer.Stop(); timer.Dispose(); }
+            finally { timer.Dispose(); }
             return seen;
         }
 
         [Fact]
         public void QuickStartBankOptsSendsTheChosenOperationCode()
         {
+            FieldInfo shared = typeof(CoreApi).GetField("thisInstance", BindingFlags.NonPublic | BindingFlags.Static);
+            object before = shared.GetValue(null);
             DetCntrlPair panel = new DetCntrlPair();
-            using (Form form = Host(panel))
+            try
             {
-                Get<Button>(panel, "btnInstance").PerformClick();
-                List<string> tlv = new List<string>();
-                CoreApi.GetInstance().OnDebugTlv += lines => tlv.AddRange(lines);
-                bool seen = WithDialog<InputList>(() => Get<Button>(panel, "btnBankOpts").PerformClick(), dlg =>
+                using (Form form = Host(panel))
                 {
-                    Get<ComboBox>(dlg, "cmbItems").SelectedIndex = 2;   // "6-Ön Provizyon"
-                    Get<Button>(dlg, "btnSubmit").PerformClick();
-                });
-                Assert.True(seen);
-                // DFE021, the operation type, one byte.
-                Assert.Contains("DF E0 21 01 06 ", string.Concat(tlv));
+                    Get<Button>(panel, "btnInstance").PerformClick();
+                    List<string> tlv = new List<string>();
+                    CoreApi.GetInstance().OnDebugTlv += lines => tlv.AddRange(lines);
+                    // The operation list, then the result message.
+                    List<Form> seen = Answering(Get<Button>(panel, "btnBankOpts").PerformClick, dlg =>
+                    {
+                        if (dlg is InputList)
+                            Get<ComboBox>(dlg, "cmbItems").SelectedIndex = 2;   // "6-Ön Provizyon"
+                        Get<Button>(dlg, "btnSubmit").PerformClick();
+                    });
+                    Assert.IsType<InputList>(seen[0]);
+                    // DFE021, the operation type, one byte.
+                    Assert.Contains("DF E0 21 01 06 ", string.Concat(tlv));
+                }
+            }
+            finally
+            {
+                shared.SetValue(null, before);
             }
         }
 
@@ -78,8 +89,8 @@ namespace NorvoDor.Tests
             ((CheckBox)slipInput.Controls["chkLine2"]).Checked = true;
             ((TextBox)slipInput.Controls["txtLine3"]).Text = "NORMAL";
 
-            Assert.Equal(new[] { "KALIN", "NORMAL" }, slipInput.GetMessages());
-            Assert.Equal(new[] { LineStyle.Bold, LineStyle.Normal }, slipInput.GetFormats());
+            Assert.Equal(new List<string> { "KALIN", "NORMAL" }, slipInput.GetMessages());
+            Assert.Equal(new List<LineStyle> { LineStyle.Bold, LineStyle.Normal }, slipInput.GetFormats());
         }
 
         [Fact]
@@ -94,8 +105,7 @@ namespace NorvoDor.Tests
                 cmbSaleType.SelectedItem = "Hizmet Satışı";
 
                 Panel options = Get<Panel>(panel, "pnlSaleOptions");
-                Assert.Equal(1, options.Controls.Count);
-                Assert.IsType<OptPanelServiceSale>(options.Controls[0]);
+                Assert.IsType<OptPanelServiceSale>(Assert.Single(options.Controls.Cast<Control>()));
             }
         }
 
@@ -152,7 +162,8 @@ namespace NorvoDor.Tests
             {
                 Button btn = (Button)panel.Controls["btnBankOpts"];
                 Assert.NotNull(btn);
-                Assert.True(WithDialog<InputBankOperation>(btn.PerformClick, dlg => Get<Button>(dlg, "btnCancel").PerformClick()));
+                List<Form> seen = Answering(btn.PerformClick, dlg => Get<Button>(dlg, "btnCancel").PerformClick());
+                Assert.IsType<InputBankOperation>(Assert.Single(seen));
             }
         }
     }

@@ -1,0 +1,383 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using IntegrationCore;
+using Xunit;
+
+namespace NorvoDor.Tests
+{
+    /// <summary>
+    /// Issue 4: one job a test, driven through the program's own panels as MainForm joins them
+    /// (built under Xvfb, buttons pressed with PerformClick), against the register stand-in. Only
+    /// handlers that open no modal dialog are here; the others are covered through CoreApi.
+    /// Sale references 5001-5099 belong to this class.
+    /// </summary>
+    [Collection("Register")]
+    public class ProgramJobTests : IDisposable
+    {
+        private readonly RegisterFixture register;
+        private readonly byte[] settingsFile, vendorFile;
+
+        public ProgramJobTests(RegisterFixture register)
+        {
+            this.register = register;
+            settingsFile = Snapshot("Settings.xml");
+            vendorFile = Snapshot("VendorInfo.xml");
+        }
+
+        /// <summary>Leaves Settings.xml and VendorInfo.xml as found, and the store reloaded from them.</summary>
+        public void Dispose()
+        {
+            Restore("Settings.xml", settingsFile);
+            Restore("VendorInfo.xml", vendorFile);
+            ReloadStore();
+        }
+
+        internal static byte[] Snapshot(string path)
+        {
+            return File.Exists(path) ? File.ReadAllBytes(path) : null;
+        }
+
+        internal static void Restore(string path, byte[] bytes)
+        {
+            if (bytes == null) File.Delete(path);
+            else File.WriteAllBytes(path, bytes);
+        }
+
+        /// <summary>Drops the store's singleton, so the next SetApi.Instance() loads Settings.xml again.</summary>
+        internal static void ReloadStore()
+        {
+            typeof(Settings.SetApi).GetField("thisInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        internal static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        private static Form Host(Control panel)
+        {
+            Form form = new Form { Width = 1200, Height = 800 };
+            form.Controls.Add(panel);
+            form.Show();
+            return form;
+        }
+
+        /// <summary>Presses a panel's button, bringing its tab page to the front first as a user would.</summary>
+        private static void Press(Control panel, string button)
+        {
+            Button btn = Get<Button>(panel, button);
+            TabPage page = btn.Parent as TabPage;
+            if (page != null) ((TabControl)page.Parent).SelectedTab = page;
+            btn.PerformClick();
+        }
+
+        /// <summary>The open day's transaction file on the register.</summary>
+        private string Journal()
+        {
+            return CoreApi.GetInstance().GetTranFile(register.Server.LastZNo + 1);
+        }
+
+        private static int Count(string text, string what)
+        {
+            return Regex.Matches(text, Regex.Escape(what)).Count;
+        }
+
+        private static List<string> Lines(DetCntrlSales panel)
+        {
+            return Get<ListView>(panel, "listViewDetail").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+        }
+
+        /// <summary>A sales panel built on a store holding section 1 at the given price.</summary>
+        private static DetCntrlSales SalesPanel(decimal price)
+        {
+            Settings.SetApi.Instance().SaveAllSections(new List<Settings.Section> { new Settings.Section(1, 1, "KISIM 1", price) }, 1);
+            return new DetCntrlSales();
+        }
+
+        /// <summary>Unticks every setting group on the Programlama panel except those named.</summary>
+        private static void TickOnly(DetCntrlProgram panel, params string[] boxes)
+        {
+            foreach (string box in new[] { "chkVatGroups", "chkSection", "chkRcptHeader", "chkProducts", "chkCashiers",
+                                           "chkExchanges", "chkOtherPayTypes", "chkOtherSettings" })
+                Get<CheckBox>(panel, box).Checked = boxes.Contains(box);
+        }
+
+        [Fact]
+        public void J1_StartOpensTheMainWindowWithFivePanelsAndSalesShowing()
+        {
+            CoreApi before = CoreApi.GetInstance();
+            MainForm form = new MainForm();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+
+                Assert.Equal(new[] { "Satış", "İade İşlemleri", "Programlama", "Eşleme ve Başlangıç", "Diğer İşlemler" },
+                             Get<Panel>(form, "pnlMenu").Controls.OfType<Button>().Select(b => b.Text));
+                Assert.Same(DetCntrlSales.Intance(), Get<Panel>(form, "pnlDetail").Controls.Cast<Control>().Single());
+                // The core is created anew from VendorInfo.xml and its debug text reaches the log.
+                Assert.NotSame(before, CoreApi.GetInstance());
+                Assert.Equal(FcrError.None, CoreApi.GetInstance().LogOut());
+                Assert.Contains("İşlem Başarılı", Get<RichTextBox>(form, "rtbDebug").Text);
+            }
+            finally
+            {
+                // Keep the shared panel and the pairing dialog's subscribers alive for later tests.
+                MethodInfo handler = typeof(MainForm).GetMethod("vendorCntrl_OnVendorInfoSelected", BindingFlags.NonPublic | BindingFlags.Instance);
+                InputService.Intance().OnVendorInfoChanged -= (VendorEventHandler)Delegate.CreateDelegate(typeof(VendorEventHandler), form, handler);
+                Get<Panel>(form, "pnlDetail").Controls.Clear();
+                form.Dispose();
+                register.Pair();
+            }
+        }
+
+        [Fact]
+        public void J3_SaleWithWaitForResultShowsTheRegistersResult()
+        {
+            DetCntrlSales panel = SalesPanel(12.50m);
+            using (Host(panel))
+            {
+                Press(panel, "btnSection1");
+                Press(panel, "btnCash");
+                Get<CheckBox>(panel, "chkGetResult").Checked = true;
+                Get<NumericUpDown>(panel, "numerSaleRefNum").Value = 5001;
+                Press(panel, "btnSubmitSale");
+
+                List<string> lines = Lines(panel);
+                Assert.Contains(string.Format("TOPLAM      : {0:0.00}\n", 12.50m), lines);
+                Assert.Contains(string.Format("NAKİT       : {0:0.00}\n", 12.50m), lines);
+            }
+        }
+
+        [Fact]
+        public void J4_SaleResultByReferenceFillsTheList()
+        {
+            DetCntrlSales panel = SalesPanel(7.25m);
+            using (Host(panel))
+            {
+                Press(panel, "btnSection1");
+                Press(panel, "btnCash");
+                Get<NumericUpDown>(panel, "numerSaleRefNum").Value = 5002;
+                Press(panel, "btnSubmitSale");
+                Assert.Equal("İŞLEM BAŞARILI", Get<Label>(panel, "lblInformation").Text);
+                Assert.Empty(Lines(panel));
+
+                Press(panel, "btnGetSaleResult");
+
+                Assert.Contains(string.Format("TOPLAM      : {0:0.00}\n", 7.25m), Lines(panel));
+            }
+        }
+
+        [Fact]
+        public void J5_EmptyBasketCancelsTheReceiptOnTheRegister()
+        {
+            DetCntrlSales panel = SalesPanel(3m);
+            using (Host(panel))
+            {
+                Press(panel, "btnSection1");
+                Get<NumericUpDown>(panel, "numerSaleRefNum").Value = 5003;
+                Press(panel, "btnClearBasket");
+
+                Assert.Empty(Lines(panel));
+                Assert.Contains("FIS IPTAL REF 005003", Journal());
+            }
+        }
+
+        [Fact]
+        public void J6_ReturnReceiptReachesTheRegister()
+        {
+            DetCntrlReturn panel = new DetCntrlReturn();
+            using (Host(panel))
+            {
+                Get<TextBox>(panel, "txtFcrSerialNumber").Text = "TS 00005004";
+                Get<NumericUpDown>(panel, "numerAmount").Value = 25m;
+                Get<NumericUpDown>(panel, "numerKDV").Value = 2.5m;
+                Press(panel, "btnReturn");
+
+                Assert.Contains("IADE FISI TS 00005004 Z 1 FIS 1 EKU 1 TUTAR", Journal());
+            }
+        }
+
+        [Fact]
+        public void J7_BankVoidAndRefundFromTheReturnPanelReachTheRegister()
+        {
+            DetCntrlReturn panel = new DetCntrlReturn();
+            using (Host(panel))
+            {
+                int voids = Count(Journal(), "BANKA ISLEM 2 BANKA 1 "), refunds = Count(Journal(), "BANKA ISLEM 4 BANKA 2 ");
+                Press(panel, "btnBankVoid");                              // bank 1, batch 1, STAN 1
+                Get<NumericUpDown>(panel, "numerReturnBankId").Value = 2;
+                Get<TextBox>(panel, "txtBankReferenceNo").Text = "123456";
+                Get<NumericUpDown>(panel, "numerBankRetrunAmount").Value = 10m;
+                Press(panel, "btnBankReturn");
+
+                string journal = Journal();
+                Assert.Equal(voids + 1, Count(journal, "BANKA ISLEM 2 BANKA 1 "));
+                Assert.Equal(refunds + 1, Count(journal, "BANKA ISLEM 4 BANKA 2 "));
+            }
+        }
+
+        [Fact]
+        public void J8_KasayaGonderKeepsGeneratedProductsHeadersAndOtherSettingsInTheStore()
+        {
+            int version = Settings.SetApi.Instance().GetProductVersion();
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                Get<NumericUpDown>(panel, "numerToProduce").Value = 3;
+                Press(panel, "btnCreateDummy");
+                Get<DataTable>(panel, "dtHeaders").Rows.Add(9, "hoş gelen");
+                Get<NumericUpDown>(panel, "numerRcptLimit").Value = 120.50m;
+                TickOnly(panel, "chkProducts", "chkRcptHeader", "chkOtherSettings");
+                Press(panel, "btnSendSettings");
+            }
+
+            ReloadStore();
+            Settings.SetApi store = Settings.SetApi.Instance();
+            Assert.Equal(new[] { "PLU 1", "PLU 2", "PLU 3" }, store.GetAllProducts().Select(p => p.Name));
+            Assert.Equal(version + 1, store.GetProductVersion());
+            Assert.Contains("HOŞ GELEN", store.GetAllHeadLines().Select(l => l.LineText));
+            Assert.Equal(120.50m, store.GetReceiptLimit());
+        }
+
+        [Fact]
+        public void J10_SettingsAndTheBulkProductFileReachTheRegister()
+        {
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                Get<NumericUpDown>(panel, "numerToProduce").Value = 30;   // two blocks of at most 25
+                Press(panel, "btnCreateDummy");
+                TickOnly(panel, "chkProducts");
+                Press(panel, "btnSendSettings");
+
+                FcrError err;
+                SettingData onRegister = CoreApi.GetInstance().TrySettingUpload(out err, new HeadBlock());
+                Assert.Equal(FcrError.None, err);
+                Assert.Equal("PLU 30", onRegister.Products.Single(p => p.PluNo == 30).ProductName.Trim());
+                Assert.Equal(Settings.SetApi.Instance().GetProductVersion(), onRegister.HeadItems.ProductVersion);
+
+                // The bulk file replaces every product on the register.
+                Get<NumericUpDown>(panel, "numerToProduce").Value = 4;
+                Press(panel, "btnCreateDummy");
+                Press(panel, "btnSendBulk");
+                Assert.Equal(4, register.Server.ProductCount);
+            }
+        }
+
+        [Fact]
+        public void J12_KasadanSilDeletesTheTickedGroupsOnTheRegister()
+        {
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                Get<NumericUpDown>(panel, "numerToProduce").Value = 2;
+                Press(panel, "btnCreateDummy");
+                Press(panel, "btnSendBulk");
+                Assert.Equal(2, register.Server.ProductCount);
+
+                TickOnly(panel, "chkProducts");
+                Press(panel, "btnRemoveSettings");
+
+                Assert.Equal(0, register.Server.ProductCount);
+            }
+        }
+
+        [Fact]
+        public void J13_XReportZReportAndFiscalReferenceFromOtherOperations()
+        {
+            DetCntrlOther panel = new DetCntrlOther();
+            using (Host(panel))
+            {
+                int xReports = Count(Journal(), "X RAPORU"), lastZ = register.Server.LastZNo;
+                Press(panel, "btnXReport");
+                Assert.Equal(xReports + 1, Count(Journal(), "X RAPORU"));
+
+                Press(panel, "btnZReport");
+                Assert.Equal(lastZ + 1, register.Server.LastZNo);
+
+                Press(panel, "btnFiscalRef");
+                string shown = Get<RichTextBox>(panel, "rtbResult").Text;
+                Assert.Contains("Seri No: " + register.Server.FiscalId, shown);
+                Assert.Contains("Z No   : " + (lastZ + 1), shown);
+                Assert.Contains("Banka Adı: BANKA 1", shown);
+            }
+        }
+
+        [Fact]
+        public void J14_CashierLogOutEndsTheSession()
+        {
+            SettingData cashiers = new SettingData();
+            cashiers.Cashiers.Add(new CrCashier { Id = 7, Name = "KASIYER 7", Password = "1234" });
+            Assert.Equal(FcrError.None, CoreApi.GetInstance().TrySettingDownload(cashiers));
+            Assert.Equal(FcrError.None, CoreApi.GetInstance().LogIn(7, "1234"));
+            Assert.Equal(7, register.Server.LoggedCashier);
+
+            DetCntrlOther panel = new DetCntrlOther();
+            using (Host(panel))
+                Press(panel, "btnLogout");
+
+            Assert.Equal(0, register.Server.LoggedCashier);
+        }
+
+        [Fact]
+        public void J15_KeyLockDrawerAndOldRegisterModeFromOtherOperations()
+        {
+            DetCntrlOther panel = new DetCntrlOther();
+            using (Host(panel))
+            {
+                CheckBox chkOldCr = Get<CheckBox>(panel, "chkOldCr");
+                try
+                {
+                    Press(panel, "btnLockKeys");
+                    Assert.True(register.Server.KeyLocked);
+                    Press(panel, "btnOpenKeyLock");
+                    Assert.False(register.Server.KeyLocked);
+
+                    int opens = Count(Journal(), "CEKMECE ACILDI");
+                    Press(panel, "btnOpenDrawer");
+                    Assert.Equal(opens + 1, Count(Journal(), "CEKMECE ACILDI"));
+
+                    chkOldCr.Checked = true;
+                    Assert.True(FCRRequest.OldCrSaleMode);
+                }
+                finally
+                {
+                    chkOldCr.Checked = false;
+                }
+                Assert.False(FCRRequest.OldCrSaleMode);
+            }
+        }
+
+        /// <summary>
+        /// Only "Başlangıç" opens no popup: every later step either asks for input or, once the
+        /// QuickStart exists, shows the core's debug text in a modal InputConfirm.
+        /// </summary>
+        [Fact]
+        public void J16_QuickStartBeginCreatesItsCoreAndHighlightsItsSample()
+        {
+            CoreApi before = CoreApi.GetInstance();
+            DetCntrlPair panel = new DetCntrlPair();
+            try
+            {
+                using (Host(panel))
+                {
+                    Press(panel, "btnInstance");
+
+                    Assert.NotSame(before, CoreApi.GetInstance());
+                    Assert.Contains("CreateInstance", Get<RichTextBox>(panel, "rtbQuickStart").SelectedText);
+                }
+            }
+            finally
+            {
+                register.Pair();
+            }
+        }
+    }
+}

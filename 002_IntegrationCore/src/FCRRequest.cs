@@ -551,12 +551,12 @@ namespace IntegrationCore
 
         private static List<byte> Message(int messageId, List<byte> body)
         {
-            return new List<byte>(UtilGMP.GetDataInTLV(messageId, body));
+            return UtilGMP.GetDataInTLV(messageId, body);
         }
 
         private static List<byte> Number(int tag, int len, long value)
         {
-            return new List<byte>(UtilGMP.GetDataInTLV(tag, Bcd(value, len)));
+            return UtilGMP.GetDataInTLV(tag, Bcd(value, len));
         }
 
         /// <summary>
@@ -568,7 +568,7 @@ namespace IntegrationCore
             for (int i = 0; i < len * 2 && i < 18; i++) max *= 10;
             if (value < 0) value = 0;
             if (value >= max) value = max - 1;
-            return new List<byte>(UtilGMP.ConvertIntToBCD(value, len));
+            return UtilGMP.ConvertIntToBCD(value, len);
         }
 
         /// <summary>
@@ -578,7 +578,6 @@ namespace IntegrationCore
         {
             for (int i = 0; i < decimals; i++) value *= 10;
             value = Math.Round(value, 0, MidpointRounding.AwayFromZero);
-            if (value < 0) value = 0;
             if (value > 999999999999999999m) value = 999999999999999999m;
             return Bcd((long)value, len);
         }

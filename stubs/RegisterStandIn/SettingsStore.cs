@@ -106,12 +106,18 @@ namespace RegisterStandIn
                 }
             }
             byte[] b;
-            if ((b = m.Get(TagSections)) != null) Sections = ReadSections(b);
-            if ((b = m.Get(TagVat)) != null) VatGroups = ReadVat(b);
-            if ((b = m.Get(TagHeaders)) != null) Headers = ReadHeaders(b);
-            if ((b = m.Get(TagCashiers)) != null) Cashiers = ReadCashiers(b);
-            if ((b = m.Get(TagExchanges)) != null) Exchanges = ReadExchanges(b);
-            if ((b = m.Get(TagOtherPay)) != null) OtherPayTypes = ReadOtherPay(b);
+            if ((b = m.Get(TagSections)) != null) Sections = ReadList(b, 1, 24, (d, cur) => new Section
+            {
+                Id = Wire.ReadInt(d, cur, 1) / 10, VatGroup = Wire.ReadInt(d, cur, 1) % 10,
+                Name = Wire.ReadText(d, cur + 1, 11), Price = Wire.ReadAmount(d, cur + 18, 6)
+            });
+            if ((b = m.Get(TagVat)) != null) VatGroups = ReadList(b, 1, 3, (d, cur) => new VatGroup { No = Wire.ReadInt(d, cur, 1), RateX100 = Wire.ReadInt(d, cur + 1, 2) });
+            if ((b = m.Get(TagHeaders)) != null) Headers = ReadList(b, 1, 25, (d, cur) => new Header { No = Wire.ReadInt(d, cur, 1), Text = Wire.ReadText(d, cur + 1, 24) });
+            if ((b = m.Get(TagCashiers)) != null) Cashiers = ReadList(b, 2, 28, (d, cur) =>
+                new Cashier { Id = Wire.ReadInt(d, cur, 2), Name = Wire.ReadText(d, cur + 2, 16), Password = Wire.ReadText(d, cur + 18, 10) });
+            if ((b = m.Get(TagExchanges)) != null) Exchanges = ReadList(b, 1, 13, (d, cur) =>
+                new Exchange { Id = Wire.ReadInt(d, cur, 1), Name = Wire.ReadText(d, cur + 1, 6), Rate = Wire.ReadAmount(d, cur + 7, 6, 4) });
+            if ((b = m.Get(TagOtherPay)) != null) OtherPayTypes = ReadList(b, 1, 16, (d, cur) => new OtherPayType { Id = Wire.ReadInt(d, cur, 1), Name = Wire.ReadText(d, cur + 1, 15) });
             if ((b = m.Get(TagOtherSettings)) != null) OtherSettings = b;
             return "00";
         }
@@ -177,14 +183,7 @@ namespace RegisterStandIn
         private List<List<byte>> BuildUploadBlocks()
         {
             List<List<byte>> pieces = new List<List<byte>>();
-            for (int i = 0; i < Products.Count; i += 25)
-            {
-                List<byte> c = new List<byte>();
-                int n = Math.Min(25, Products.Count - i);
-                c.AddRange(Wire.Bcd(n, 1));
-                for (int k = i; k < i + n; k++) WriteProduct(c, Products[k]);
-                pieces.Add(Piece(TagProducts, c));
-            }
+            AddList(pieces, TagProducts, Products, 1, 25, WriteProduct);
             AddList(pieces, TagSections, Sections, 1, 99, (c, s) =>
             {
                 c.AddRange(Wire.Bcd((s.Id % 10) * 10 + s.VatGroup % 10, 1));
@@ -267,60 +266,13 @@ namespace RegisterStandIn
             return l;
         }
 
-        private static List<Section> ReadSections(byte[] d)
+        /// <summary>A list TLV's records: a count of countLen bytes, then records of recLen bytes, each
+        /// read by read(data, offset); a record cut short at the end is dropped.</summary>
+        private static List<T> ReadList<T>(byte[] d, int countLen, int recLen, Func<byte[], int, T> read)
         {
-            List<Section> l = new List<Section>();
-            int n = Wire.ReadInt(d, 0, 1), cur = 1;
-            for (int i = 0; i < n && cur + 24 <= d.Length; i++, cur += 24)
-            {
-                int raw = Wire.ReadInt(d, cur, 1);
-                l.Add(new Section { Id = raw / 10, VatGroup = raw % 10, Name = Wire.ReadText(d, cur + 1, 11), Price = Wire.ReadAmount(d, cur + 18, 6) });
-            }
-            return l;
-        }
-
-        private static List<VatGroup> ReadVat(byte[] d)
-        {
-            List<VatGroup> l = new List<VatGroup>();
-            int n = Wire.ReadInt(d, 0, 1), cur = 1;
-            for (int i = 0; i < n && cur + 3 <= d.Length; i++, cur += 3)
-                l.Add(new VatGroup { No = Wire.ReadInt(d, cur, 1), RateX100 = Wire.ReadInt(d, cur + 1, 2) });
-            return l;
-        }
-
-        private static List<Header> ReadHeaders(byte[] d)
-        {
-            List<Header> l = new List<Header>();
-            int n = Wire.ReadInt(d, 0, 1), cur = 1;
-            for (int i = 0; i < n && cur + 25 <= d.Length; i++, cur += 25)
-                l.Add(new Header { No = Wire.ReadInt(d, cur, 1), Text = Wire.ReadText(d, cur + 1, 24) });
-            return l;
-        }
-
-        private static List<Cashier> ReadCashiers(byte[] d)
-        {
-            List<Cashier> l = new List<Cashier>();
-            int n = Wire.ReadInt(d, 0, 2), cur = 2;
-            for (int i = 0; i < n && cur + 28 <= d.Length; i++, cur += 28)
-                l.Add(new Cashier { Id = Wire.ReadInt(d, cur, 2), Name = Wire.ReadText(d, cur + 2, 16), Password = Wire.ReadText(d, cur + 18, 10) });
-            return l;
-        }
-
-        private static List<Exchange> ReadExchanges(byte[] d)
-        {
-            List<Exchange> l = new List<Exchange>();
-            int n = Wire.ReadInt(d, 0, 1), cur = 1;
-            for (int i = 0; i < n && cur + 13 <= d.Length; i++, cur += 13)
-                l.Add(new Exchange { Id = Wire.ReadInt(d, cur, 1), Name = Wire.ReadText(d, cur + 1, 6), Rate = Wire.ReadAmount(d, cur + 7, 6, 4) });
-            return l;
-        }
-
-        private static List<OtherPayType> ReadOtherPay(byte[] d)
-        {
-            List<OtherPayType> l = new List<OtherPayType>();
-            int n = Wire.ReadInt(d, 0, 1), cur = 1;
-            for (int i = 0; i < n && cur + 16 <= d.Length; i++, cur += 16)
-                l.Add(new OtherPayType { Id = Wire.ReadInt(d, cur, 1), Name = Wire.ReadText(d, cur + 1, 15) });
+            List<T> l = new List<T>();
+            int n = Wire.ReadInt(d, 0, countLen), cur = countLen;
+            for (int i = 0; i < n && cur + recLen <= d.Length; i++, cur += recLen) l.Add(read(d, cur));
             return l;
         }
     }

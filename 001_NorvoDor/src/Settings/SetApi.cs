@@ -422,20 +422,18 @@ namespace Settings
         }
 
         /// <summary>
-        /// Overwrites the file with the whole store and returns 0, or -1 on any error. The values
-        /// in memory are kept either way. A failure partway through can leave the file truncated.
+        /// Overwrites the file with the whole store; an error is ignored, and the values in memory
+        /// are kept either way. A failure partway through can leave the file truncated.
         /// </summary>
-        private int Save()
+        private void Save()
         {
             StreamWriter writer = null;
-            int ret = -1;
 
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(SetData));
                 writer = new StreamWriter(XML_PATH);
                 serializer.Serialize(writer, data);
-                ret = 0;
             }
             catch
             {
@@ -447,8 +445,6 @@ namespace Settings
                     writer.Close();
                 }
             }
-
-            return ret;
         }
     }
 }

@@ -14,23 +14,8 @@ PORT="${1:-${NORVODOR_PORT:-5001}}"
 STANDIN="$ROOT/stubs/RegisterStandIn/bin/Debug/net48/RegisterStandIn.exe"
 APPDIR="$ROOT/001_NorvoDor/bin/Debug/net48"
 
-case "$PORT" in
-    ''|*[!0-9]*) echo "start.sh: port must be a number, got '$PORT'" >&2; exit 2 ;;
-esac
-if [ "$PORT" -lt 1 ] || [ "$PORT" -gt 65535 ]; then
-    echo "start.sh: port must be 1..65535, got $PORT" >&2; exit 2
-fi
-if [ -z "${DISPLAY:-}" ]; then
-    echo "start.sh: no X display; run it as: xvfb-run -a ./start.sh [PORT]" >&2; exit 2
-fi
-
 cd "$ROOT"
 dotnet build NorvoDor.sln
-
-if (exec 3<>"/dev/tcp/127.0.0.1/$PORT") 2>/dev/null; then
-    echo "start.sh: port $PORT is already in use; pass another port (./start.sh PORT)" >&2
-    exit 1
-fi
 
 mono "$STANDIN" "$PORT" &
 STANDIN_PID=$!

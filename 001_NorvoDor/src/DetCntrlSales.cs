@@ -1935,6 +1935,8 @@ namespace NorvoDor
             {
                 SubtotalDiscount();
                 subtotalFlag = false;
+                userValue = 0;
+                txtInput.Text = "";
                 return;
             }
             ListViewGroup lvGroup = listViewDetail.Groups[listViewDetail.Groups.Count - 1];
@@ -2227,6 +2229,8 @@ namespace NorvoDor
             {
                 SubtotalSurcharge();
                 subtotalFlag = false;
+                userValue = 0;
+                txtInput.Text = "";
                 return;
             }
             ListViewGroup lvGroup = listViewDetail.Groups[listViewDetail.Groups.Count - 1];

@@ -281,6 +281,7 @@ namespace NorvoDor
             this.Controls.Add(this.lblVendorName);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
             this.Name = "InputService";
+            this.Load += new System.EventHandler(this.InputService_Load);
             this.Controls.SetChildIndex(this.lblVendorName, 0);
             this.Controls.SetChildIndex(this.lblSerial, 0);
             this.Controls.SetChildIndex(this.txtVendorName, 0);
@@ -346,10 +347,6 @@ namespace NorvoDor
                 {
                     SetVendorInfo(vendorInfo);
                 }
-
-                // This attaches InputService_Load on every CheckInputs call, even when a check
-                // fails. The handler only runs if the form loads after that point.
-                Load += new EventHandler(InputService_Load);
             }
             catch { }
 

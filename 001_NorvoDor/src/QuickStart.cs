@@ -133,8 +133,8 @@ namespace NorvoDor
         internal void TryClearBasket(int refNum)
         {
             SaleData data = new SaleData();
-            // Unlike TrySale, this sets CancelRcpt to Passive and sets no cash or card payment.
-            data.CancelRcpt = ActivePassive.Passive;
+            // Unlike TrySale, this sets CancelRcpt to Active and sets no cash or card payment.
+            data.CancelRcpt = ActivePassive.Active;
             data.HeadItems = headItems;
             data.RefNumber = refNum;
 

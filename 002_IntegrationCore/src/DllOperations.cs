@@ -164,9 +164,7 @@ namespace IntegrationCore
             }
             else
             {
-                // rslt.FiscalId keeps the untrimmed string with any NUL padding. Only the stored
-                // copy is trimmed.
-                rslt.FiscalId = Encoding.ASCII.GetString(szVarSerNo);
+                rslt.FiscalId = Encoding.ASCII.GetString(szVarSerNo).TrimEnd(new char[] { '\0' });
                 lastPairInfo = new PairData();
                 lastPairInfo.DeviceIp = ip;
                 lastPairInfo.Port = port;

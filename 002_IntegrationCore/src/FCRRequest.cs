@@ -7,7 +7,7 @@ namespace IntegrationCore
     /// Builds the request messages sent to the register. A request is the 3-byte message id, a BER
     /// length and a flat list of data TLVs (no group tags). Numbers are packed BCD, amounts 6 bytes
     /// with 2 decimals, text is DefaultEncoding padded with 0x00 to its width; a negative number is
-    /// sent as 0 and one too wide for its field as all nines.
+    /// sent as 0 and one too wide for its field keeps its low digits.
     ///
     /// Every message starts with DF8208 sequence (3), DF8210 system date YYMMDD (3) and DF8211
     /// system time HHMMSS (3). Where a head block is taken it follows: DFE001 merchant (4), DFE002
@@ -148,8 +148,7 @@ namespace IntegrationCore
                 body.AddRange(UtilGMP.GetDataInTLV(CrTag.TAG_ADVANCE_SALE, block));
             }
 
-            // A missing sale block still goes out, empty, so the request stays a sale.
-            body.AddRange(UtilGMP.GetDataInTLV(CrTag.TAG_SALE_BLOCK, SaleBlock(saleData.SaleBlock ?? new SaleDetails())));
+            body.AddRange(UtilGMP.GetDataInTLV(CrTag.TAG_SALE_BLOCK, SaleBlock(saleData.SaleBlock)));
             return Message(ReqMsgToFCR.REQ_SALE, body);
         }
 
@@ -284,7 +283,6 @@ namespace IntegrationCore
             {
                 foreach (SlipLine line in slipInfo.Lines)
                 {
-                    if (line == null) continue;
                     List<byte> data = new List<byte>();
                     data.Add((byte)line.TextStyle);
                     byte[] text = UtilGMP.DefaultEncoding.GetBytes(line.LineText ?? "");
@@ -347,7 +345,7 @@ namespace IntegrationCore
         internal List<byte> PrepareSendReturnReceipt(ReturnReceipt returnReceipt)
         {
             List<byte> body = CommonFields();
-            ReturnReceiptBlock receipt = returnReceipt.ReturnReceiptBlock ?? new ReturnReceiptBlock();
+            ReturnReceiptBlock receipt = returnReceipt.ReturnReceiptBlock;
             List<byte> block = Text(receipt.TermSerialNo, CrLength.LEN_SERIAL);
             block.AddRange(Bcd(receipt.ZNo, CrLength.LEN_ZNO));
             block.AddRange(Bcd(receipt.ReceiptNo, CrLength.LEN_DOC_NO));
@@ -375,13 +373,12 @@ namespace IntegrationCore
 
         private static void AddHead(List<byte> body, HeadBlock headItems)
         {
-            HeadBlock head = headItems ?? new HeadBlock();
-            body.AddRange(Number(CrTag.TAG_MERCHANT_CODE, CrLength.LEN_MERCHANT_CODE, head.MerchantCode));
-            body.AddRange(Number(CrTag.TAG_TERMINAL_CODE, CrLength.LEN_TERMINAL_CODE, head.TerminalCode));
-            body.AddRange(Number(CrTag.TAG_CASHIER_CODE, CrLength.LEN_CASHIER_CODE, head.RegisterNumber));
-            body.AddRange(Number(CrTag.TAG_PRODUCT_VERSION, CrLength.LEN_VERSION, head.ProductVersion));
-            body.AddRange(Number(CrTag.TAG_SECTION_VERSION, CrLength.LEN_VERSION, head.SectionVersion));
-            body.AddRange(Number(CrTag.TAG_VATGRUP_VERSION, CrLength.LEN_VERSION, head.VatGrpVersion));
+            body.AddRange(Number(CrTag.TAG_MERCHANT_CODE, CrLength.LEN_MERCHANT_CODE, headItems.MerchantCode));
+            body.AddRange(Number(CrTag.TAG_TERMINAL_CODE, CrLength.LEN_TERMINAL_CODE, headItems.TerminalCode));
+            body.AddRange(Number(CrTag.TAG_CASHIER_CODE, CrLength.LEN_CASHIER_CODE, headItems.RegisterNumber));
+            body.AddRange(Number(CrTag.TAG_PRODUCT_VERSION, CrLength.LEN_VERSION, headItems.ProductVersion));
+            body.AddRange(Number(CrTag.TAG_SECTION_VERSION, CrLength.LEN_VERSION, headItems.SectionVersion));
+            body.AddRange(Number(CrTag.TAG_VATGRUP_VERSION, CrLength.LEN_VERSION, headItems.VatGrpVersion));
         }
 
         private static List<byte> SaleParameters(SaleData saleData)
@@ -424,7 +421,7 @@ namespace IntegrationCore
             block.AddRange(Bcd(sale.ZNo, CrLength.LEN_ZNO));
             block.AddRange(Bcd(sale.DocNo, CrLength.LEN_DOC_NO));
 
-            List<TransactionItem> items = NonNull(sale.TransactionItems, MAX_LIST_COUNT);
+            List<TransactionItem> items = UpTo(sale.TransactionItems, MAX_LIST_COUNT);
             block.AddRange(Bcd(items.Count, CrLength.LEN_CNT_TRNS_ITEMS));
             foreach (TransactionItem item in items)
             {
@@ -457,7 +454,7 @@ namespace IntegrationCore
             block.AddRange(Bcd(exchangeTotal.CurrencyId, CrLength.LEN_EXCHANGE_CODE));
             block.AddRange(Amount(exchangeTotal.Amount));
 
-            List<BankPayment> banks = NonNull(sale.BankPayments, MAX_LIST_COUNT);
+            List<BankPayment> banks = UpTo(sale.BankPayments, MAX_LIST_COUNT);
             block.AddRange(Bcd(banks.Count, CrLength.LEN_CNT_BANK_PAYMENT));
             foreach (BankPayment bank in banks)
             {
@@ -469,7 +466,7 @@ namespace IntegrationCore
                 block.AddRange(Amount(bank.Amount));
             }
 
-            List<ExchangePayment> exchanges = NonNull(sale.ExchangePayments, MAX_LIST_COUNT);
+            List<ExchangePayment> exchanges = UpTo(sale.ExchangePayments, MAX_LIST_COUNT);
             block.AddRange(Bcd(exchanges.Count, CrLength.LEN_CNT_EXCHANGE));
             foreach (ExchangePayment exchange in exchanges)
             {
@@ -477,7 +474,7 @@ namespace IntegrationCore
                 block.AddRange(Amount(exchange.Amount));
             }
 
-            List<OtherPayment> others = NonNull(sale.OtherPayments, MAX_LIST_COUNT);
+            List<OtherPayment> others = UpTo(sale.OtherPayments, MAX_LIST_COUNT);
             block.AddRange(Bcd(others.Count, 1));
             foreach (OtherPayment other in others)
             {
@@ -488,7 +485,7 @@ namespace IntegrationCore
         }
 
         /// <summary>
-        /// Products first..last (1-based, inclusive, cut to the list), without null entries.
+        /// Products first..last (1-based, inclusive, cut to the list).
         /// </summary>
         private static List<CrProduct> ProductRange(List<CrProduct> products, int first, int last)
         {
@@ -496,7 +493,7 @@ namespace IntegrationCore
             if (products == null) return range;
             for (int i = Math.Max(first, 1); i <= last && i <= products.Count; i++)
             {
-                if (products[i - 1] != null) range.Add(products[i - 1]);
+                range.Add(products[i - 1]);
             }
             return range;
         }
@@ -528,7 +525,7 @@ namespace IntegrationCore
         /// </summary>
         private static void AddList<T>(List<byte> body, int tag, List<T> items, int countLen, int maxCount, Action<List<byte>, T> writeRecord) where T : class
         {
-            List<T> list = NonNull(items, maxCount);
+            List<T> list = UpTo(items, maxCount);
             if (list.Count == 0) return;
             List<byte> block = Bcd(list.Count, countLen);
             foreach (T item in list)
@@ -538,15 +535,13 @@ namespace IntegrationCore
             body.AddRange(UtilGMP.GetDataInTLV(tag, block));
         }
 
-        private static List<T> NonNull<T>(List<T> items, int maxCount) where T : class
+        /// <summary>
+        /// The first maxCount entries of items, as many as a list's count field holds.
+        /// </summary>
+        private static List<T> UpTo<T>(List<T> items, int maxCount)
         {
-            List<T> list = new List<T>();
-            if (items == null) return list;
-            foreach (T item in items)
-            {
-                if (item != null && list.Count < maxCount) list.Add(item);
-            }
-            return list;
+            if (items == null) return new List<T>();
+            return items.GetRange(0, Math.Min(items.Count, maxCount));
         }
 
         private static List<byte> Message(int messageId, List<byte> body)
@@ -560,14 +555,11 @@ namespace IntegrationCore
         }
 
         /// <summary>
-        /// value as len bytes of packed BCD; below 0 gives 0, too wide gives all nines.
+        /// value as len bytes of packed BCD; below 0 gives 0.
         /// </summary>
         private static List<byte> Bcd(long value, int len)
         {
-            long max = 1;
-            for (int i = 0; i < len * 2 && i < 18; i++) max *= 10;
             if (value < 0) value = 0;
-            if (value >= max) value = max - 1;
             return UtilGMP.ConvertIntToBCD(value, len);
         }
 
@@ -578,7 +570,6 @@ namespace IntegrationCore
         {
             for (int i = 0; i < decimals; i++) value *= 10;
             value = Math.Round(value, 0, MidpointRounding.AwayFromZero);
-            if (value > 999999999999999999m) value = 999999999999999999m;
             return Bcd((long)value, len);
         }
 

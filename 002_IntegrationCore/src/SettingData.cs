@@ -51,7 +51,7 @@ namespace IntegrationCore
         }
 
         /// <summary>
-        /// Old register mode: section names go out in an 11-byte field.
+        /// Set in old register mode.
         /// </summary>
         public bool SectionName11
         {

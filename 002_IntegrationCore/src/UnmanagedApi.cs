@@ -89,7 +89,10 @@ namespace IntegrationCore
                         // sides must use the same numbering.
                         fcrError = (FcrError)pairResult.ErrorCode;
 
-                        strResult = PrepareResponse(fcrError, "");
+                        strResult = Encoding.UTF8.GetString(arrRead);
+                        strResult = strResult.TrimEnd('\0');
+
+                        strResult = PrepareResponse(fcrError, strResult);
 
                         break;
                     case UnmanagedCmd.Login:

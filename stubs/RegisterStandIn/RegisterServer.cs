@@ -12,14 +12,16 @@ namespace RegisterStandIn
     /// The register. Each connection carries one request (read whole: 3-byte id + BER length, or for
     /// the bulk product file FF8A0A its version, count and records) and gets one reply, after which
     /// the server closes the connection. Replies are flat TLVs: DF8208 sequence, DF8209 date,
-    /// DF820A time, DF820D response code, then the command's data. State lives in memory.
+    /// DF820A time, DF820D response code, then the command's data. A reply to a bulk request
+    /// (FF8A03, FF8A0A) starts with one status byte for the native stand-in: 0, or the response
+    /// code when the request is refused. State lives in memory.
     /// Rules worth knowing: cashier log-in needs a cashier held from a settings download with the
     /// same password (no cashiers held means 35); log-out (id 0, empty password) always answers 00;
     /// a Z number of 0 means the last closed Z (or the open day when none is closed).
     /// </summary>
     public class RegisterServer
     {
-        public const string DefaultFiscalId = "ST 10000001";
+        private const string DefaultFiscalId = "ST 10000001";
 
         private readonly object stateLock = new object();
         private readonly string fiscalId;
@@ -33,7 +35,6 @@ namespace RegisterStandIn
         private decimal grossTotal, grossVat;
         private int loggedCashier, bankRefCounter;
         private bool keyLocked;
-        private List<byte> logo = new List<byte>();
         /// <summary>Acquirer ids and names the register reports in the fiscal reference.</summary>
         private static readonly KeyValuePair<int, string>[] Banks =
         {
@@ -162,8 +163,8 @@ namespace RegisterStandIn
             return buf.ToArray();
         }
 
-        /// <summary>Answers one whole request without TCP; null when it gives no reply.</summary>
-        public byte[] Process(byte[] request)
+        /// <summary>Answers one whole request; null when it gives no reply.</summary>
+        private byte[] Process(byte[] request)
         {
             lock (stateLock)
             {
@@ -225,6 +226,7 @@ namespace RegisterStandIn
             if (data != null) body.AddRange(data);
             List<byte> o = new List<byte>();
             Wire.Tlv(o, replyId, body);
+            if (replyId == 0xFF8E03 || replyId == 0xFF8E62) o.Insert(0, byte.Parse(code));
             return o.ToArray();
         }
 
@@ -278,7 +280,7 @@ namespace RegisterStandIn
                 decimal voided = 0;
                 try { voided = SaleCalculator.Compute(m.Get(0xDFE02A), serviceAmount, store).Total; }
                 catch (Exception) { }
-                r = new SaleRecord { Ref = refNr, ZNo = day.ZNo, DocNo = day.DocNo, EkuNo = day.EkuNo, When = now, Cancelled = true, Voided = voided };
+                r = new SaleRecord { ZNo = day.ZNo, DocNo = day.DocNo, EkuNo = day.EkuNo, When = now, Voided = voided };
                 day.Cancels[refNr] = r;
                 day.Line(string.Format("FIS IPTAL REF {0:D6} TUTAR {1}", refNr, SaleCalculator.Fmt(voided)));
             }
@@ -286,8 +288,8 @@ namespace RegisterStandIn
             {
                 r = SaleCalculator.Compute(m.Get(0xDFE02A), serviceAmount, store);
                 day.DocNo++;
-                r.Ref = refNr; r.ZNo = day.ZNo; r.DocNo = day.DocNo; r.EkuNo = day.EkuNo; r.When = now;
-                r.Cashier = loggedCashier; r.Invoice = m.Has(0xDFE02C); r.Service = service != null;
+                r.ZNo = day.ZNo; r.DocNo = day.DocNo; r.EkuNo = day.EkuNo; r.When = now;
+                r.Invoice = m.Has(0xDFE02C); r.Service = service != null;
                 day.Sales[refNr] = r;
                 day.Cancels.Remove(refNr);
                 day.LastRef = refNr;
@@ -448,13 +450,10 @@ namespace RegisterStandIn
             if (!m.Has(0xDFE01A)) return "11";
             int count = (int)m.Number(0xDFE019, 0), nr = (int)m.Number(0xDFE01A, 0);
             if (count > 0 && (nr < 1 || nr > count)) return "43";
-            if (nr <= 1) logo = new List<byte>();
-            byte[] chunk = m.Get(0xDFE05C);
-            if (chunk != null) logo.AddRange(chunk);
             return "00";
         }
 
-        /// <summary>The lines of a Z as cp1254 text (bulk reply, no TLV); an FF8E03 reply with 45 when there is no such Z.</summary>
+        /// <summary>The lines of a Z as cp1254 text (bulk reply, status 0, no TLV); an FF8E03 reply with 45 when there is no such Z.</summary>
         private byte[] TransactionFile(Message m, int replyId)
         {
             Day d = FindDay((int)m.Number(0xDF820B, 0));
@@ -463,7 +462,9 @@ namespace RegisterStandIn
             text.Add(string.Format("{0}  Z NO {1:D4}  EKU NO {2:D4}", fiscalId, d.ZNo, d.EkuNo));
             text.Add(d.Closed.HasValue ? "KAPANIS " + d.Closed.Value.ToString("dd.MM.yyyy HH:mm:ss") : "ACIK GUN");
             text.AddRange(d.Lines);
-            return Wire.Text.GetBytes(string.Join("\r\n", text) + "\r\n");
+            List<byte> o = new List<byte> { 0 };
+            o.AddRange(Wire.Text.GetBytes(string.Join("\r\n", text) + "\r\n"));
+            return o.ToArray();
         }
 
         /// <summary>

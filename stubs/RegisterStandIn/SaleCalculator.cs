@@ -21,10 +21,10 @@ namespace RegisterStandIn
     /// <summary>One computed receipt, kept for the sale result, the Z detail and the transaction file.</summary>
     internal class SaleRecord
     {
-        internal int Ref, ZNo, DocNo, EkuNo, Cashier;
+        internal int ZNo, DocNo, EkuNo;
         internal DateTime When;
-        internal bool Cancelled, Invoice, Service;
-        internal decimal Total, Vat, Cash, Card, Other, Wallet, ExchangeTl, SubtotalDiscount, SubtotalSurcharge;
+        internal bool Invoice, Service;
+        internal decimal Total, Vat, Cash, Card, Other, Wallet, ExchangeTl, SubtotalDiscount;
         internal decimal DiscountTotal, SurchargeTotal;
         /// <summary>For a cancelled receipt: the amount it would have had (its totals stay zero).</summary>
         internal decimal Voided;
@@ -162,7 +162,7 @@ namespace RegisterStandIn
 
             // Subtotal adjustments, then VAT (prices include VAT) spread over the lines.
             if (subDisc > sum) throw new SaleException("34");
-            r.SubtotalDiscount = subDisc; r.SubtotalSurcharge = subSur;
+            r.SubtotalDiscount = subDisc;
             if (subDisc > 0) { r.DiscountEntries++; r.DiscountTotal += subDisc; r.Lines.Add("  ARA TOPLAM INDIRIM " + Fmt(subDisc)); }
             if (subSur > 0) { r.SurchargeEntries++; r.SurchargeTotal += subSur; r.Lines.Add("  ARA TOPLAM ARTIRIM " + Fmt(subSur)); }
             decimal goods = sum - subDisc + subSur;

@@ -26,11 +26,11 @@ namespace RegisterStandIn
     /// </summary>
     internal class SettingsStore
     {
-        internal const int TagProductVersion = 0xDFE004, TagSectionVersion = 0xDFE005, TagVatVersion = 0xDFE006;
-        internal const int TagBlockCount = 0xDFE019, TagBlockNr = 0xDFE01A;
-        internal const int TagProducts = 0xDFE01B, TagSections = 0xDFE01D, TagVat = 0xDFE01F;
-        internal const int TagHeaders = 0xDFE04A, TagCashiers = 0xDFE04B, TagExchanges = 0xDFE04C;
-        internal const int TagOtherSettings = 0xDFE04D, TagOtherPay = 0xDFE05E;
+        private const int TagProductVersion = 0xDFE004, TagSectionVersion = 0xDFE005, TagVatVersion = 0xDFE006;
+        private const int TagBlockCount = 0xDFE019, TagBlockNr = 0xDFE01A;
+        private const int TagProducts = 0xDFE01B, TagSections = 0xDFE01D, TagVat = 0xDFE01F;
+        private const int TagHeaders = 0xDFE04A, TagCashiers = 0xDFE04B, TagExchanges = 0xDFE04C;
+        private const int TagOtherSettings = 0xDFE04D, TagOtherPay = 0xDFE05E;
         /// <summary>Upper bound for the list part of one upload reply, so a reply stays under 2048 bytes.</summary>
         private const int UploadBudget = 1800;
 
@@ -43,29 +43,12 @@ namespace RegisterStandIn
         internal List<Exchange> Exchanges = new List<Exchange>();
         internal List<OtherPayType> OtherPayTypes = new List<OtherPayType>();
         /// <summary>Other settings block as received (13 bytes: limit 6, discount 2, surcharge 2, stock 1, quality 2).</summary>
-        internal byte[] OtherSettings;
+        private byte[] OtherSettings;
         /// <summary>Upload blocks built from the settings above; null after any change.</summary>
         private List<List<byte>> uploadBlocks;
 
         internal Section FindSection(int id) { return Sections.Find(s => s.Id == id); }
-        internal Product FindProduct(int plu)
-        {
-            int at;
-            return PluIndex().TryGetValue(plu, out at) ? Products[at] : null;
-        }
-
-        /// <summary>Position of each PLU in Products; rebuilt after the list is replaced or cleared.</summary>
-        private Dictionary<int, int> pluIndex;
-
-        private Dictionary<int, int> PluIndex()
-        {
-            if (pluIndex == null)
-            {
-                pluIndex = new Dictionary<int, int>();
-                for (int i = 0; i < Products.Count; i++) pluIndex[Products[i].Plu] = i;
-            }
-            return pluIndex;
-        }
+        internal Product FindProduct(int plu) { return Products.Find(p => p.Plu == plu); }
         internal Product FindProductByName(string name)
         {
             return Products.Find(p => string.Equals(p.Name.Trim(), (name ?? "").Trim(), StringComparison.OrdinalIgnoreCase));
@@ -96,13 +79,9 @@ namespace RegisterStandIn
                 int cur = 1;
                 foreach (Product p in ReadProducts(v, ref cur, Wire.ReadInt(v, 0, 1)))
                 {
-                    int at;
-                    if (PluIndex().TryGetValue(p.Plu, out at)) Products[at] = p;
-                    else
-                    {
-                        pluIndex[p.Plu] = Products.Count;
-                        Products.Add(p);
-                    }
+                    int at = Products.FindIndex(x => x.Plu == p.Plu);
+                    if (at >= 0) Products[at] = p;
+                    else Products.Add(p);
                 }
             }
             byte[] b;
@@ -147,7 +126,6 @@ namespace RegisterStandIn
             }
             catch (IndexOutOfRangeException) { }
             Products = list;
-            pluIndex = null;
             ProductVersion = version;
             return "00";
         }
@@ -160,7 +138,7 @@ namespace RegisterStandIn
             if ((mask & 0x01) != 0) ProductVersion = 0;
             if ((mask & 0x02) != 0) SectionVersion = 0;
             if ((mask & 0x04) != 0) VatVersion = 0;
-            if ((mask & 0x08) != 0) { Products.Clear(); pluIndex = null; }
+            if ((mask & 0x08) != 0) Products.Clear();
             if ((mask & 0x10) != 0) Sections.Clear();
             if ((mask & 0x20) != 0) VatGroups.Clear();
             if ((mask & 0x40) != 0) Headers.Clear();
@@ -246,7 +224,7 @@ namespace RegisterStandIn
             c.AddRange(Wire.Amount(p.Price));
         }
 
-        internal static List<Product> ReadProducts(byte[] d, ref int cur, int n)
+        private static List<Product> ReadProducts(byte[] d, ref int cur, int n)
         {
             List<Product> l = new List<Product>();
             for (int i = 0; i < n; i++)

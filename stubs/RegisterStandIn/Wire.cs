@@ -78,14 +78,14 @@ namespace RegisterStandIn
             return Text.GetString(d, off, len).Trim('\0');
         }
 
-        internal static void PutTag(List<byte> o, int tag)
+        private static void PutTag(List<byte> o, int tag)
         {
             if ((tag & 0xFF0000) != 0) o.Add((byte)(tag >> 16));
             if ((tag & 0xFFFF00) != 0) o.Add((byte)(tag >> 8));
             o.Add((byte)tag);
         }
 
-        internal static void PutLen(List<byte> o, int len)
+        private static void PutLen(List<byte> o, int len)
         {
             if (len < 0x80) o.Add((byte)len);
             else if (len < 0x100) { o.Add(0x81); o.Add((byte)len); }

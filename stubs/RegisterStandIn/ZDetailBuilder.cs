@@ -9,7 +9,6 @@ namespace RegisterStandIn
     internal class Day
     {
         internal int ZNo, DocNo, EkuNo = 1, LastRef;
-        internal DateTime Opened = DateTime.Now;
         internal DateTime? Closed;
         internal Dictionary<int, SaleRecord> Sales = new Dictionary<int, SaleRecord>();
         internal Dictionary<int, SaleRecord> Cancels = new Dictionary<int, SaleRecord>();

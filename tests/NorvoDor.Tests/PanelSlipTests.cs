@@ -10,7 +10,9 @@ using Xunit;
 namespace NorvoDor.Tests
 {
     /// <summary>
-    /// Issue 5: each slip driven through its panel, shown on a form under Xvfb.
+    /// The panels' own rules: the quick start's bank operation code, slip line styles, what a sale
+    /// type change leaves on the sales panel, and the other panel's bank dialog; each driven
+    /// through its panel, shown on a form under Xvfb.
     /// </summary>
     public class PanelSlipTests
     {
@@ -31,7 +33,7 @@ namespace NorvoDor.Tests
         /// Runs click while a timer hands each modal dialog it opens to answer, which must close it.
         /// Returns the dialogs seen.
         /// </summary>
-        static List<Form> Answering(Action click, Action<Form> answer)
+        internal static List<Form> Answering(Action click, Action<Form> answer)
         {
             List<Form> seen = new List<Form>();
             Timer timer = new Timer { Interval = 100 };

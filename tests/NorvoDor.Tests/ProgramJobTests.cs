@@ -12,7 +12,7 @@ using Xunit;
 namespace NorvoDor.Tests
 {
     /// <summary>
-    /// Issue 4: one job a test, driven through the program's own panels as MainForm joins them
+    /// One job a test, driven through the program's own panels as MainForm joins them
     /// (built under Xvfb, buttons pressed with PerformClick), against the register stand-in. Only
     /// handlers that open no modal dialog are here; the others are covered through CoreApi.
     /// Sale references 5001-5099 belong to this class.
@@ -138,6 +138,17 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
+        public void J2_PairingDialogOpensWithTheLastPairing()
+        {
+            using (InputService dialog = new InputService())
+            {
+                dialog.Show();
+                Assert.Equal("127.0.0.1", Get<TextBox>(dialog, "txtDeviceIp").Text);
+                Assert.Equal(register.Server.Port, (int)Get<NumericUpDown>(dialog, "numerDevicePort").Value);
+            }
+        }
+
+        [Fact]
         public void J3_SaleWithWaitForResultShowsTheRegistersResult()
         {
             DetCntrlSales panel = SalesPanel(12.50m);
@@ -152,6 +163,21 @@ namespace NorvoDor.Tests
                 List<string> lines = Lines(panel);
                 Assert.Contains(string.Format("TOPLAM      : {0:0.00}\n", 12.50m), lines);
                 Assert.Contains(string.Format("NAKİT       : {0:0.00}\n", 12.50m), lines);
+            }
+        }
+
+        [Fact]
+        public void J3_SubtotalSurchargeClearsTheTypedNumber()
+        {
+            DetCntrlSales panel = SalesPanel(10m);
+            using (Host(panel))
+            {
+                Press(panel, "btnSection1");
+                Press(panel, "btnSubTotal");
+                Press(panel, "btnNum5");
+                Press(panel, "btnSurcharge");
+
+                Assert.Equal("", Get<TextBox>(panel, "txtInput").Text);
             }
         }
 
@@ -353,6 +379,30 @@ namespace NorvoDor.Tests
                 }
                 Assert.False(FCRRequest.OldCrSaleMode);
             }
+        }
+
+        [Fact]
+        public void J16_QuickStartEmptyBasketCancelsTheReceipt()
+        {
+            DetCntrlPair panel = new DetCntrlPair();
+            try
+            {
+                using (Host(panel))
+                {
+                    Press(panel, "btnInstance");
+                    // The reference number, then the core's result message.
+                    PanelSlipTests.Answering(Get<Button>(panel, "btnClearBasket").PerformClick, dlg =>
+                    {
+                        if (dlg is InputNumeric) Get<NumericUpDown>(dlg, "numerInput").Value = 5005;
+                        Get<Button>(dlg, "btnSubmit").PerformClick();
+                    });
+                }
+            }
+            finally
+            {
+                register.Pair();
+            }
+            Assert.Contains("FIS IPTAL REF 005005", Journal());
         }
 
         /// <summary>

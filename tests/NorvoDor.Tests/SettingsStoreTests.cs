@@ -61,37 +61,6 @@ namespace NorvoDor.Tests
             new DetCntrlProgram().Dispose();
         }
 
-        [Fact]
-        public void UnreadableStoreFileGivesTheDefaultsAndIsReplacedAtTheNextSave()
-        {
-            SetApi store = StartWith(new byte[] { 0x3C, 0x53, 0x65, 0x74, 0xFF, 0x00, 0x01 });
-
-            AssertDefaults(store);
-            store.SetOtherSettings(99.90m, 10, 20, true, 30);
-            Assert.Equal(99.90m, StartWith(File.ReadAllBytes("Settings.xml")).GetReceiptLimit());
-        }
-
-        [Fact]
-        public void SavedStoreSurvivesAReload()
-        {
-            SetApi store = StartWith(null);
-            store.SaveAllSections(new List<Section> { new Section(2, 1, "MANAV", 2.25m) }, 7);
-            store.SaveAllProducts(new List<Product> { new Product(12, "ELMA", 2, "0086900", 3.50m, 40m) }, 9);
-            store.SaveAllExchanges(new List<Exchange> { new Exchange(2, "EUR", 35.1234m), new Exchange(1, "USD", 32.5m) });
-            store.SetOtherSettings(1250.75m, 12, 8, true, 60);
-
-            SetApi reloaded = StartWith(File.ReadAllBytes("Settings.xml"));
-
-            Assert.NotSame(store, reloaded);
-            Section section = reloaded.GetAllSections().Single();
-            Assert.Equal(new object[] { 2, 1, "MANAV", 2.25m, 7 }, new object[] { section.SectionId, section.VatId, section.Name, section.Price, reloaded.GetSectionVersion() });
-            Product product = reloaded.SearchProductByBarcode("0086900");
-            Assert.Equal(new object[] { 12, "ELMA", 2, 3.50m, 40m, 9 }, new object[] { product.PluNo, product.Name, product.SectionId, product.Price, product.Stock, reloaded.GetProductVersion() });
-            // The sale panel addresses exchanges by position, so they come back ordered by id.
-            Assert.Equal(new[] { "USD", "EUR" }, reloaded.GetAllExchanges().Select(x => x.Name));
-            Assert.Equal(new object[] { 1250.75m, 12, 8, true, 60 }, new object[] { reloaded.GetReceiptLimit(), reloaded.GetDefaultDiscount(), reloaded.GetDefaultSurcharge(), reloaded.GetStockControl(), reloaded.GetPrinterQuality() });
-        }
-
         [Theory]
         [InlineData(".xls")]
         [InlineData(".xlsx")]

@@ -1347,6 +1347,10 @@ namespace NorvoDor
         {
             SettingData settingData = new SettingData();
 
+            foreach (DataGridView dgView in new DataGridView[] { dgVatRates, dgSections, dgHeaders, dgProducts,
+                                                                 dgCashiers, dgExchanges, dgOtherPayments })
+                EndGridEdit(dgView);
+
             if (dtProducts.Rows.Count < 10000)
             {
                 SaveSettings();
@@ -1505,6 +1509,23 @@ namespace NorvoDor
         }
 
         /// <summary>
+        /// Under Mono, entering a grid's new row stores a blank row in the table, and the row typed
+        /// there stays a pending row of the table's view. The pending row is committed here, as .NET
+        /// does when the row is left, and the blank rows are removed, so only typed rows are read.
+        /// </summary>
+        private void EndGridEdit(DataGridView dgView)
+        {
+            DataTable dt = (DataTable)dgView.DataSource;
+
+            dgView.EndEdit();
+            dgView.BindingContext[dt].EndCurrentEdit();
+
+            foreach (DataRow row in dt.Select())
+                if (row.ItemArray.All(value => value == DBNull.Value))
+                    dt.Rows.Remove(row);
+        }
+
+        /// <summary>
         /// Writes each ticked group to the local store through SetApi. Names are upper-cased here
         /// as on the send path, so stored and sent text agree.
         /// </summary>
@@ -1657,6 +1678,9 @@ namespace NorvoDor
 
             int productCount = (int)this.numerToProduce.Value;
 
+            // Under Mono the grid takes the first row added to the emptied table for an entry into
+            // its new row and then hides the last product, so it has no new row while refilled.
+            this.dgProducts.AllowUserToAddRows = false;
             this.dtProducts.Clear();
 
             for (int i = 0; i < productCount; i++)
@@ -1679,6 +1703,8 @@ namespace NorvoDor
                                     prods[i].Name,
                                     prods[i].Barcode,
                                     prods[i].Price, prods[i].Stock, 1); 
+
+            this.dgProducts.AllowUserToAddRows = true;
 
             // Raises the product version by one so the regenerated list carries a newer version
             // number. It throws if the control is already at its maximum of 999999.
@@ -1884,6 +1910,8 @@ namespace NorvoDor
 
                 List<Product> prods = SetApi.Instance().LoadProductsFromXls(filePath, ref err);
 
+                // The grid has no new row while the table is refilled, as in btnCreateDummy_Click.
+                this.dgProducts.AllowUserToAddRows = false;
                 this.dtProducts.Rows.Clear();
 
                 if (err == XlsDbError.NoError)
@@ -1898,6 +1926,8 @@ namespace NorvoDor
                 }
                 else
                     MessageBox.Show("Hata Oluştu: " + err.ToString());
+
+                this.dgProducts.AllowUserToAddRows = true;
             }
         }
 

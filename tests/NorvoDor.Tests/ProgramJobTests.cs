@@ -272,6 +272,59 @@ namespace NorvoDor.Tests
             Assert.Equal(120.50m, store.GetReceiptLimit());
         }
 
+        /// <summary>Issue 11: a section typed into the grid's new row, Tab by Tab and Enter, as a user would.</summary>
+        [Fact]
+        public void J9_ASectionTypedIntoTheNewRowIsStoredAndSent()
+        {
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                DataGridView grid = Get<DataGridView>(panel, "dgSections");
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+                string[] typed = { "8", "manav", "1", 2.5m.ToString() };
+                for (int i = 0; i < typed.Length; i++)
+                {
+                    grid.CurrentCell = grid.Rows[grid.CurrentCell.RowIndex].Cells[i];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = typed[i];
+                }
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+                TickOnly(panel, "chkSection");
+                Press(panel, "btnSendSettings");
+
+                FcrError err;
+                SettingData onRegister = CoreApi.GetInstance().TrySettingUpload(out err, new HeadBlock());
+                Assert.Equal("MANAV", onRegister.Sections.Single(s => s.SectionId == 8).Name.Trim());
+            }
+
+            ReloadStore();
+            Settings.Section stored = Settings.SetApi.Instance().GetAllSections().Single(s => s.SectionId == 8);
+            Assert.Equal(2.5m, stored.Price);
+        }
+
+        /// <summary>Issue 11: every generated product shows, and entering the grid's new row adds none.</summary>
+        [Fact]
+        public void J11_GeneratedProductsAllShowAndAreSentAfterTheNewRowIsEntered()
+        {
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                TickOnly(panel, "chkProducts");
+                Press(panel, "btnRemoveSettings");
+                Get<NumericUpDown>(panel, "numerToProduce").Value = 30;
+                Press(panel, "btnCreateDummy");
+                DataGridView grid = Get<DataGridView>(panel, "dgProducts");
+                Assert.Equal(30, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+                Press(panel, "btnSendSettings");
+                Assert.Equal(30, register.Server.ProductCount);
+            }
+
+            ReloadStore();
+            Assert.Equal(30, Settings.SetApi.Instance().GetAllProducts().Count);
+        }
+
         [Fact]
         public void J10_SettingsAndTheBulkProductFileReachTheRegister()
         {

@@ -272,9 +272,9 @@ namespace NorvoDor.Tests
             Assert.Equal(120.50m, store.GetReceiptLimit());
         }
 
-        /// <summary>Issue 11: a section typed into the grid's new row, Tab by Tab and Enter, as a user would.</summary>
+        /// <summary>A section typed into the grid's new row, Tab by Tab and Enter, as a user would.</summary>
         [Fact]
-        public void J9_ASectionTypedIntoTheNewRowIsStoredAndSent()
+        public void J10_ASectionTypedIntoTheNewRowIsStoredAndSent()
         {
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
@@ -302,9 +302,9 @@ namespace NorvoDor.Tests
             Assert.Equal(2.5m, stored.Price);
         }
 
-        /// <summary>Issue 11: every generated product shows, and entering the grid's new row adds none.</summary>
+        /// <summary>Every generated product shows, and entering the grid's new row adds none.</summary>
         [Fact]
-        public void J11_GeneratedProductsAllShowAndAreSentAfterTheNewRowIsEntered()
+        public void J10_GeneratedProductsAllShowAndAreSentAfterTheNewRowIsEntered()
         {
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))

@@ -172,9 +172,6 @@ namespace IntegrationCore
                 StreamWriter streamWriter = null;
                 try
                 {
-                    // This trim must run before the file name is built, otherwise NUL characters
-                    // would end up in the path.
-                    lastPairInfo.FiscalId = lastPairInfo.FiscalId.TrimEnd(new char[] { '\0' });
                     //Append serial number to XML to make distinction of pair files for mutliple virtual OKCs
                     string filePath = lastPairInfo.FiscalId.Replace(" ", "") + pairPath;
                     streamWriter = new StreamWriter(filePath);

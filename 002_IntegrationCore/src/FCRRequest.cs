@@ -523,7 +523,7 @@ namespace IntegrationCore
         /// A list as one TLV: its count (countLen bytes, at most maxCount entries) and its records.
         /// Nothing is written for an empty list.
         /// </summary>
-        private static void AddList<T>(List<byte> body, int tag, List<T> items, int countLen, int maxCount, Action<List<byte>, T> writeRecord) where T : class
+        private static void AddList<T>(List<byte> body, int tag, List<T> items, int countLen, int maxCount, Action<List<byte>, T> writeRecord)
         {
             List<T> list = UpTo(items, maxCount);
             if (list.Count == 0) return;

@@ -469,6 +469,17 @@ namespace NorvoDor
             dgView.Width = width;
             
             dgView.CellPainting += new DataGridViewCellPaintingEventHandler(dataGridView_CellPainting);
+            dgView.CellEndEdit += new DataGridViewCellEventHandler(dataGridView_CellEndEdit);
+        }
+
+        /// <summary>
+        /// Commits the row a cell edit belongs to. Under Mono a row typed into the grid's new row
+        /// otherwise stays pending, and moving on from it in a grid that holds rows ends the program.
+        /// </summary>
+        void dataGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridView dgView = (DataGridView)sender;
+            dgView.BindingContext[dgView.DataSource].EndCurrentEdit();
         }
 
         /// <summary>
@@ -1512,6 +1523,8 @@ namespace NorvoDor
         /// Under Mono, entering a grid's new row stores a blank row in the table, and the row typed
         /// there stays a pending row of the table's view. The pending row is committed here, as .NET
         /// does when the row is left, and the blank rows are removed, so only typed rows are read.
+        /// The current cell is cleared before the removal: a blank row removed under it would move it
+        /// into the new row, and Mono would store another blank row.
         /// </summary>
         private void EndGridEdit(DataGridView dgView)
         {
@@ -1519,6 +1532,7 @@ namespace NorvoDor
 
             dgView.EndEdit();
             dgView.BindingContext[dt].EndCurrentEdit();
+            dgView.CurrentCell = null;
 
             foreach (DataRow row in dt.Select())
                 if (row.ItemArray.All(value => value == DBNull.Value))
@@ -1866,6 +1880,8 @@ namespace NorvoDor
         {
             List<CrProduct> prods = new List<CrProduct>();
 
+            EndGridEdit(dgProducts);
+
             for (int i = 0; i < dtProducts.Rows.Count; i++)
             {
                 bool isUpdated = Convert.ToBoolean(dtProducts.Rows[i]["IsSent"].ToString());
@@ -1949,6 +1965,8 @@ namespace NorvoDor
                 filePath = fileDialog.FileName;
 
                 List<Product> prods = new List<Product>();
+
+                EndGridEdit(dgProducts);
 
                 for (int i = 0; i < dtProducts.Rows.Count; i++)
                 {

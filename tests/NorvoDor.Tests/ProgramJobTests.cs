@@ -108,6 +108,23 @@ namespace NorvoDor.Tests
                 Get<CheckBox>(panel, box).Checked = boxes.Contains(box);
         }
 
+        /// <summary>
+        /// Types a row into a grid's new row as a user would: its tab page brought to the front, the
+        /// new row entered, each cell edited in turn, then the new row below entered.
+        /// </summary>
+        private static void Type(DataGridView grid, params string[] typed)
+        {
+            ((TabControl)grid.Parent.Parent).SelectedTab = (TabPage)grid.Parent;
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+            for (int i = 0; i < typed.Length; i++)
+            {
+                grid.CurrentCell = grid.Rows[grid.CurrentCell.RowIndex].Cells[i];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = typed[i];
+            }
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+        }
+
         [Fact]
         public void J1_StartOpensTheMainWindowWithFivePanelsAndSalesShowing()
         {
@@ -279,16 +296,7 @@ namespace NorvoDor.Tests
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
             {
-                DataGridView grid = Get<DataGridView>(panel, "dgSections");
-                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
-                string[] typed = { "8", "manav", "1", 2.5m.ToString() };
-                for (int i = 0; i < typed.Length; i++)
-                {
-                    grid.CurrentCell = grid.Rows[grid.CurrentCell.RowIndex].Cells[i];
-                    grid.BeginEdit(true);
-                    grid.EditingControl.Text = typed[i];
-                }
-                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+                Type(Get<DataGridView>(panel, "dgSections"), "8", "manav", "1", 2.5m.ToString());
                 TickOnly(panel, "chkSection");
                 Press(panel, "btnSendSettings");
 
@@ -300,6 +308,42 @@ namespace NorvoDor.Tests
             ReloadStore();
             Settings.Section stored = Settings.SetApi.Instance().GetAllSections().Single(s => s.SectionId == 8);
             Assert.Equal(2.5m, stored.Price);
+        }
+
+        /// <summary>A cashier typed into the new row of a grid that already holds cashiers.</summary>
+        [Fact]
+        public void J10_ACashierTypedBelowStoredCashiersIsStoredAndSent()
+        {
+            Settings.SetApi.Instance().SaveAllCashiers(new List<Settings.Cashier> {
+                new Settings.Cashier(1, "AYSE", "1234"), new Settings.Cashier(2, "MEHMET", "5678") });
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                Type(Get<DataGridView>(panel, "dgCashiers"), "3", "zeynep", "4321");
+                TickOnly(panel, "chkCashiers");
+                Press(panel, "btnSendSettings");
+
+                Assert.Equal(FcrError.None, CoreApi.GetInstance().LogIn(3, "4321"));
+            }
+
+            ReloadStore();
+            Assert.Equal(new[] { "AYSE", "MEHMET", "ZEYNEP" }, Settings.SetApi.Instance().GetAllCashiers().Select(c => c.Name));
+        }
+
+        /// <summary>A product typed into the empty product grid's new row goes out as the product file.</summary>
+        [Fact]
+        public void J10_AProductTypedIntoTheNewRowIsSentAsTheProductFile()
+        {
+            DetCntrlProgram panel = new DetCntrlProgram();
+            using (Host(panel))
+            {
+                TickOnly(panel, "chkProducts");
+                Press(panel, "btnRemoveSettings");
+                Type(Get<DataGridView>(panel, "dgProducts"), "7", "1", "elma", "869", 3m.ToString(), "10");
+                Press(panel, "btnSendBulk");
+
+                Assert.Equal(1, register.Server.ProductCount);
+            }
         }
 
         /// <summary>Every generated product shows, and entering the grid's new row adds none.</summary>

@@ -334,6 +334,7 @@ namespace NorvoDor.Tests
         [Fact]
         public void J10_AProductTypedIntoTheNewRowIsSentAsTheProductFile()
         {
+            Settings.SetApi.Instance().SaveAllProducts(new List<Settings.Product>(), 1);
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
             {

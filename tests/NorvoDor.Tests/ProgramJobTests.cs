@@ -338,8 +338,6 @@ namespace NorvoDor.Tests
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
             {
-                TickOnly(panel, "chkProducts");
-                Press(panel, "btnRemoveSettings");
                 Type(Get<DataGridView>(panel, "dgProducts"), "7", "1", "elma", "869", 3m.ToString(), "10");
                 Press(panel, "btnSendBulk");
 

@@ -273,6 +273,13 @@ namespace IntegrationCore
                 saleData.ProvisionCode = this.provisionCode;
             }
 
+            // RegisterNumber is set before the request bytes are prepared, so this sale message
+            // carries it.
+            if (FCRRequest.OldCrSaleMode) // eski kayitli CR arayuzu halledilmeden,
+            {
+                saleData.HeadItems.RegisterNumber = 1111; // bu sekilde gitmeli, karisik gidince, kab ac calisiyor
+            }
+
             if (serilizationDebug)
             {
                 // Serialized before the request is built, so the dump shows the sale as sent,
@@ -281,14 +288,6 @@ namespace IntegrationCore
             }
 
             List<byte> message = request.PrepareSaleRequest(saleData);
-
-            // RegisterNumber is changed only after the request bytes are already prepared. It
-            // therefore affects later use of saleData, such as the result polling below, not this
-            // sale message.
-            if (FCRRequest.OldCrSaleMode) // eski kayitli CR arayuzu halledilmeden,
-            {
-                saleData.HeadItems.RegisterNumber = 1111; // bu sekilde gitmeli, karisik gidince, kab ac calisiyor
-            }
 
             // debug with text 
             if (OnDebugTlv != null)
@@ -323,17 +322,17 @@ namespace IntegrationCore
                     headInfo.RegisterNumber = 1;
                     retval = null;
 
-                    // Polls every 500 ms with no retry limit. It returns only when the result has
-                    // no error or a communication error. Any other error keeps the loop polling.
+                    // Polls every 500 ms, at most 10 times. It stops at once when the result has
+                    // no error or a communication error; any other error is polled again, and the
+                    // last one is returned.
+                    int polls = 0;
                     do
                     {
                         retval = this.TrySaleResult(headInfo, saleData.RefNumber);
-                        // && binds tighter than ||, so the right-hand side reads
-                        // retval.ResponseError even when retval is null.
-                        if (retval != null && retval.ResponseError == FcrError.None || retval.ResponseError == FcrError.CommError)
+                        if (retval == null || retval.ResponseError == FcrError.None || retval.ResponseError == FcrError.CommError)
                             break;
                         Thread.Sleep(500);
-                    } while (true);
+                    } while (++polls < 10);
                 }
             }
 
@@ -901,14 +900,13 @@ namespace IntegrationCore
             // blocks. An empty file gives 0 blocks, but the do-while still sends block 1.
             int iOkcBlockCnt = (logo.Length / 1024) + ((logo.Length % 1024) > 0 ? 1 : 0);
 
-            // The request object, with its Sequence, is built once, so every block carries the
-            // starting sequence number even though sequenceNr rises per block.
+            // The request object is built once; each block takes the current sequence number.
             FCRRequest request = new FCRRequest();
-            request.Sequence = this.sequenceNr;
             request.SystemDate = DateTime.Now;
 
             do
             {
+                request.Sequence = this.sequenceNr;
                 List<byte> message = request.PrepareSendBitmap(iOkcBlockNo, iOkcBlockCnt, logo);
                 // debug with text 
                 if (OnDebugTlv != null)
@@ -984,9 +982,9 @@ namespace IntegrationCore
             else
             {
                 // On error the caller gets an empty string. The error only reaches the debug
-                // output.
+                // output; with no reply at all it is a communication error.
                 FCRResponse response = new FCRResponse();
-                FcrError fcrErr = response.ParseTranFileResponse(MessageResponse, MessageResponse.Length);
+                FcrError fcrErr = MessageResponse == null ? FcrError.CommError : response.ParseTranFileResponse(MessageResponse, MessageResponse.Length);
                 DebugError(fcrErr);
             }
             sequenceNr++;

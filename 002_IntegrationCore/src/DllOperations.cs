@@ -367,6 +367,8 @@ namespace IntegrationCore
             }
             catch
             {
+                // A native call that throws is a failure too, never success with no data.
+                errorCode = -1;
             }
 
 

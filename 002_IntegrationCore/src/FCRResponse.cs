@@ -251,8 +251,10 @@ namespace IntegrationCore
                 //Block of FCR id last z no and last doc no
                 case 14671879:
                     // At least 11 for fiscal id, 2 for Z and 3 for DocNo is needed
-                    if (tagLen < 16)
+                    if (tagLen < 16) {
                         parseError = FcrError.InvalidBlockLen;
+                        offset += tagLen;
+                    }
                     else {
                         //Fiscal id is a chararray
                         fiscalRef.FiscalId = UtilGMP.DefaultEncoding.GetString(data, offset, 11);
@@ -671,15 +673,15 @@ namespace IntegrationCore
                 case 14671930:
                     try
                     {
-                        // If ZDetail throws, no Z block is stored. The offset still advances by
-                        // tagLen, so the following tags are read in place.
+                        // If ZDetail throws, no Z block is stored and the reply is an error. The
+                        // offset still advances by tagLen, so the following tags are read in place.
                         ZDetail zRapor = new ZDetail(data, offset);
                         //Mark the field as Z block relative
                         zResponse.SetZBlock(zRapor);
                     }
                     catch
                     {
-                        error = FcrError.ZCouldNotBeParsed;
+                        parseError = FcrError.ZCouldNotBeParsed;
                     }
 
                     offset += tagLen;

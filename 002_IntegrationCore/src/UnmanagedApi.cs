@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Xml;
 using System.Xml.Serialization;
 
 
@@ -83,7 +84,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(PairResult));
 
-                        serializer.Serialize(streamPairResult, pairResult);
+                        serializer.Serialize(DetailWriter(streamPairResult), pairResult);
 
                         // The register's numeric error code is cast straight to FcrError, so both
                         // sides must use the same numbering.
@@ -139,7 +140,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(ResultDetails));
 
-                        serializer.Serialize(streamSaleResult, saleResult);
+                        serializer.Serialize(DetailWriter(streamSaleResult), saleResult);
 
                         strResult = Encoding.UTF8.GetString(arrRead);
                         strResult = strResult.TrimEnd('\0');
@@ -194,7 +195,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(FiscalReference));
 
-                        serializer.Serialize(streamFiscalRef, fiscalRef);
+                        serializer.Serialize(DetailWriter(streamFiscalRef), fiscalRef);
 
                         strResult = Encoding.UTF8.GetString(arrRead);
                         strResult = strResult.TrimEnd('\0');
@@ -227,7 +228,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(ZDetail));
 
-                        serializer.Serialize(streamZDetail, zDetail);
+                        serializer.Serialize(DetailWriter(streamZDetail), zDetail);
 
                         strResult = Encoding.UTF8.GetString(arrRead);
                         strResult = strResult.TrimEnd('\0');
@@ -298,6 +299,19 @@ namespace IntegrationCore
 
 
           return strResult;
+        }
+
+        /// <summary>
+        /// Writes detail XML without an XML declaration or byte order mark, since it goes inside
+        /// the CrResponse element.
+        /// </summary>
+        static XmlWriter DetailWriter(Stream stream)
+        {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.OmitXmlDeclaration = true;
+            settings.Encoding = new UTF8Encoding(false);
+            settings.Indent = true;
+            return XmlWriter.Create(stream, settings);
         }
 
         /// <summary>

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using IntegrationCore;
 using RegisterStandIn;
 using Xunit;
@@ -146,6 +148,79 @@ namespace NorvoDor.Tests
         public void TransactionFileOfAZThatDoesNotExistIsRefused()
         {
             Assert.Equal("", Api.GetTranFile(OpenZ() + 1));
+
+            // A register that no longer answers gives no reply at all.
+            RegisterServer gone = new RegisterServer();
+            gone.Start(0);
+            try
+            {
+                Assert.Equal(0, Api.PairWithCr("127.0.0.1", gone.Port, false).ErrorCode);
+                gone.Stop();
+                Assert.Equal("", Api.GetTranFile(1));
+            }
+            finally
+            {
+                register.Pair();
+            }
+        }
+
+        [Fact]
+        public void OldRegisterModeSaleCarriesRegisterNumber1111()
+        {
+            Download(Settings());
+            List<string> tlv = new List<string>();
+            TlvEventHandler log = lines => tlv.AddRange(lines);
+            Api.OnDebugTlv += log;
+            Api.SetOldCrSale(true);
+            try
+            {
+                Api.TrySale(Sale(2011, new TransactionItem(1, 1, 1.00m)), false);
+            }
+            finally
+            {
+                Api.SetOldCrSale(false);
+                Api.OnDebugTlv -= log;
+            }
+            // DFE003, the register number, two BCD bytes.
+            Assert.Contains("DF E0 03 02 11 11 ", string.Concat(tlv));
+        }
+
+        /// <summary>A register that takes the sale, then answers every result request "05", no such sale.</summary>
+        [Fact]
+        public void WaitingForTheResultEndsWhenTheRegisterKeepsRefusingIt()
+        {
+            TcpListener fake = new TcpListener(IPAddress.Loopback, 0);
+            fake.Start();
+            int answered = 0;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient client = fake.AcceptTcpClient())
+                        {
+                            NetworkStream stream = client.GetStream();
+                            stream.Read(new byte[2048], 0, 2048);
+                            byte[] reply = FCRResponseTests.Reply(0xFF8E06, answered++ == 0 ? "00" : "05");
+                            stream.Write(reply, 0, reply.Length);
+                        }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            File.WriteAllText("extdev_srv.cr", "127.0.0.1:" + ((IPEndPoint)fake.LocalEndpoint).Port);
+            try
+            {
+                Task<ResultDetails> sale = Task.Run(() => Api.TrySale(Sale(2012, new TransactionItem(1, 1, 1.00m)), true));
+                Assert.True(sale.Wait(20000));
+                Assert.Equal(FcrError.SalesNotFound, sale.Result.ResponseError);
+            }
+            finally
+            {
+                File.Delete("extdev_srv.cr");
+                fake.Stop();
+            }
         }
 
         [Fact]

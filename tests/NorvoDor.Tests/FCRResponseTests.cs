@@ -32,7 +32,7 @@ namespace NorvoDor.Tests
 
         static byte[] Ascii(string s) { return System.Text.Encoding.ASCII.GetBytes(s); }
 
-        static byte[] Reply(int msgId, string code, params byte[][] tags)
+        internal static byte[] Reply(int msgId, string code, params byte[][] tags)
         {
             return Tlv(msgId, new[] { Tlv(0xDF8208, Bcd(7, 3)), Tlv(0xDF8209, Bcd(241231, 3)), Tlv(0xDF820A, Bcd(235958, 3)),
                 Tlv(0xDF820D, Ascii(code)) }.Concat(tags).ToArray());
@@ -58,6 +58,11 @@ namespace NorvoDor.Tests
             ResultDetails result = new FCRResponse().ParseSaleRequest(Buffer(used), used.Length);
             Assert.Equal(FcrError.ReferenceNumberUsedBefore, result.ResponseError);
             Assert.Equal(41, result.SaleRefNr);
+
+            byte[] brokenZ = Reply(0xFF8E08, "00", Tlv(0xDFE03A, Bcd(241231, 3)));
+            ZResponse z = new FCRResponse().ParseXZReport(brokenZ, brokenZ.Length);
+            Assert.Equal(FcrError.ZCouldNotBeParsed, z.ResponseError);
+            Assert.Null(z.ZBlock);
         }
 
         [Fact]

@@ -29,6 +29,7 @@ namespace NorvoDor.Tests
                 string answer = UnmanagedApi.OnUnmanagedCall((int)cmd, xml);
 
                 Assert.StartsWith("<CrResponse><ErrorCode>None</ErrorCode>", answer);
+                new System.Xml.XmlDocument().LoadXml(answer);
                 if (cmd == UnmanagedCmd.Pair) Assert.Contains("<FiscalId>" + register.Server.FiscalId + "</FiscalId>", answer);
                 if (cmd == UnmanagedCmd.GetSaleResult) Assert.Contains("<SaleAmount>7</SaleAmount>", answer);
                 if (cmd == UnmanagedCmd.ZDetail) Assert.Contains("İÇECEK", answer);

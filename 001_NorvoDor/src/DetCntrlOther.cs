@@ -378,6 +378,7 @@ namespace NorvoDor
                 {
                 }
             }
+            nmInput.Dispose();
         }
 
         /// <summary>
@@ -413,7 +414,9 @@ namespace NorvoDor
                     int regidInt = (int)nmInput.GetValue();
                     CoreApi.GetInstance().LogIn(regidInt, passw);
                 }
+                passwInput.Dispose();
             }
+            nmInput.Dispose();
         }
 
         private void btnLogout_Click(object sender, EventArgs e)
@@ -477,6 +480,7 @@ namespace NorvoDor
                 string strResult                = CoreApi.GetInstance().GetTranFile(zNo);
                 rtbResult.Text                  = strResult;
             }
+            nInput.Dispose();
         }
 
         private void btnBankOpts_Click(object sender, EventArgs e)

@@ -195,15 +195,14 @@ namespace NorvoDor
         }
 
         /// <summary>
-        /// Lists the receipt fields for a sale. The list is made visible before the check. A null
-        /// result or a nonzero ResponseError returns without clearing, so the items already in the
-        /// list stay shown.
+        /// Lists the receipt fields for a sale. A null result or a nonzero ResponseError returns
+        /// before the list is made visible, so an earlier sale's receipt is not shown for it.
         /// </summary>
         void ShowResult(IntegrationCore.ResultDetails resultDetails)
         {
-            listViewResult.Visible = true;
             if (resultDetails == null || resultDetails.ResponseError != 0)
                 return;
+            listViewResult.Visible = true;
             listViewResult.Items.Clear();
             listViewResult.Columns.Clear();
             listViewResult.Groups.Clear();

@@ -156,7 +156,8 @@ namespace NorvoDor
                 {
                     Rectangle tempRect1 = tabRef.Bounds;
                     Rectangle tempRect = new Rectangle(tempRect1.X - 4, tabRef.Bounds.Y - 4, tabRef.Bounds.Width, tabRef.Bounds.Height - 2);
-                    e.Graphics.FillRectangle(new SolidBrush(Color.RosyBrown), tempRect);
+                    using (SolidBrush fillBrush = new SolidBrush(Color.RosyBrown))
+                        e.Graphics.FillRectangle(fillBrush, tempRect);
                 }
 
                 Color color1 = Color.FromArgb(255, 0, 0, 255);
@@ -493,12 +494,14 @@ namespace NorvoDor
                 Color c1 = System.Drawing.Color.FromArgb(255, 100, 140, 180);
                 Color c2 = System.Drawing.Color.FromArgb(255, 140, 180, 100);
                 Color c3 = System.Drawing.Color.FromArgb(255, 180, 100, 140);
-                LinearGradientBrush brush = new LinearGradientBrush(e.CellBounds, c1, c3, 60, true);
-                ColorBlend blend = new ColorBlend();
-                blend.Positions = new float[] { 0, 0.5f, 1 };
-                blend.Colors = new Color[] { c1, c2, c3 };
-                brush.InterpolationColors = blend;
-                e.Graphics.FillRectangle(brush, e.CellBounds);
+                using (LinearGradientBrush brush = new LinearGradientBrush(e.CellBounds, c1, c3, 60, true))
+                {
+                    ColorBlend blend = new ColorBlend();
+                    blend.Positions = new float[] { 0, 0.5f, 1 };
+                    blend.Colors = new Color[] { c1, c2, c3 };
+                    brush.InterpolationColors = blend;
+                    e.Graphics.FillRectangle(brush, e.CellBounds);
+                }
                 e.PaintContent(e.ClipBounds);
                 e.Handled = true;
             }
@@ -2076,18 +2079,20 @@ namespace NorvoDor
                                          settingData.OtherPayTypes[i].Id,
                                          settingData.OtherPayTypes[i].Name);
 
-                Form f = new Form();
-                f.Size = new System.Drawing.Size(820, 520);
-                f.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-                RichTextBox rtbox = new RichTextBox();
-                rtbox.Size = new System.Drawing.Size(800, 500);
-                rtbox.Location = new System.Drawing.Point(0, 0);
-                rtbox.Text = str;
-                // A monospaced font keeps the padded columns from the Add* helpers aligned.
-                rtbox.Font = new System.Drawing.Font("Courier New", 11, System.Drawing.FontStyle.Regular);
-                rtbox.ScrollBars = RichTextBoxScrollBars.Vertical;
-                f.Controls.Add(rtbox);
-                f.ShowDialog();
+                using (Form f = new Form())
+                {
+                    f.Size = new System.Drawing.Size(820, 520);
+                    f.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+                    RichTextBox rtbox = new RichTextBox();
+                    rtbox.Size = new System.Drawing.Size(800, 500);
+                    rtbox.Location = new System.Drawing.Point(0, 0);
+                    rtbox.Text = str;
+                    // A monospaced font keeps the padded columns from the Add* helpers aligned.
+                    rtbox.Font = new System.Drawing.Font("Courier New", 11, System.Drawing.FontStyle.Regular);
+                    rtbox.ScrollBars = RichTextBoxScrollBars.Vertical;
+                    f.Controls.Add(rtbox);
+                    f.ShowDialog();
+                }
             }
         }
 

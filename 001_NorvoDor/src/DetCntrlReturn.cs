@@ -93,7 +93,8 @@ namespace NorvoDor
                     Rectangle rect = tabReturn.Bounds;
                     Rectangle fillRect = new Rectangle(rect.X - 4, tabReturn.Bounds.Y - 4, tabReturn.Bounds.Width, tabReturn.Bounds.Height - 2);
 
-                    e.Graphics.FillRectangle(new SolidBrush(Color.RosyBrown), fillRect);
+                    using (SolidBrush fillBrush = new SolidBrush(Color.RosyBrown))
+                        e.Graphics.FillRectangle(fillBrush, fillRect);
                 }
 
                 Color mainColor = Color.FromArgb(255, 0, 0, 255);
@@ -109,8 +110,8 @@ namespace NorvoDor
                 Rectangle tabRect = e.Bounds;
                 Rectangle rect1 = new Rectangle(tabRect.X, e.Bounds.Y, e.Bounds.Width + 3, e.Bounds.Height + 2);
 
-                LinearGradientBrush mainBrush = new LinearGradientBrush(rect1, mainColor, borderColor, 60, true);
-                e.Graphics.FillRectangle(mainBrush, rect1);
+                using (LinearGradientBrush mainBrush = new LinearGradientBrush(rect1, mainColor, borderColor, 60, true))
+                    e.Graphics.FillRectangle(mainBrush, rect1);
                 // Header text is drawn with the control's font in the system highlight-text colour
                 // over the gradient.
                 e.Graphics.DrawString(tabReturn.TabPages[e.Index].Text, this.Font, SystemBrushes.HighlightText, rect1);
@@ -378,6 +379,7 @@ namespace NorvoDor
             this.numerKDV.DecimalPlaces = 2;
             this.numerKDV.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
             this.numerKDV.Location = new System.Drawing.Point(293, 151);
+            this.numerKDV.Maximum = new decimal(new int[] { 999999, 0, 0, 0 });
             this.numerKDV.Name = "numerKDV";
             this.numerKDV.Size = new System.Drawing.Size(156, 26);
             this.numerKDV.TabIndex = 137;
@@ -695,7 +697,7 @@ namespace NorvoDor
                 string[] lines = this.txtDescription.Lines;
                 int number = 1;
 
-                for (int i = 0; i < lines.Length; i++)
+                for (int i = 0; 2 * i < lines.Length; i++)
                 {
                     // Description lines are joined in pairs, each padded to 24 characters, so one
                     // custom message holds up to 48 characters. For lines "A", "B", "C", message 1

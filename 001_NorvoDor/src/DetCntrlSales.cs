@@ -1272,8 +1272,8 @@ namespace NorvoDor
                 }
             }
             #endregion
-            // Sale lines keep list order. A second subtotal adjustment of the same kind overwrites
-            // the first in SaleDetails.
+            // Sale lines keep list order. Subtotal adjustments of the same kind add up in
+            // SaleDetails.
             for (int i = 0; i < listViewDetail.Groups.Count; ++i)
             {
                 ListViewGroup lvGroup = listViewDetail.Groups[i];
@@ -1306,11 +1306,11 @@ namespace NorvoDor
                         // Both percent and amount subtotal adjustments reach here already
                         // converted: SubtotalDiscount stores the computed amount with type
                         // Discount, and SubtotalSurcharge stores it with type Surcharge.
-                        sd.SubtotalDiscount = adj.AdjustmentValue;
+                        sd.SubtotalDiscount += adj.AdjustmentValue;
                     }
                     else
                     {
-                        sd.SubtotalSurcharge = adj.AdjustmentValue;
+                        sd.SubtotalSurcharge += adj.AdjustmentValue;
                     }
                 }
 
@@ -1449,9 +1449,8 @@ namespace NorvoDor
             {
                 rsltDetail = CoreApi.GetInstance().TrySale(sData, chkGetResult.Checked);
             }
-            // rsltDetail is read without a null check here. Repeat mode can leave it null after
-            // its break.
-            if (rsltDetail.ResponseError == FcrError.None)
+            // Repeat mode can leave rsltDetail null after its break; then nothing is shown.
+            if (rsltDetail != null && rsltDetail.ResponseError == FcrError.None)
             {
                 listViewDetail.Groups.Clear();
                 listViewDetail.Items.Clear();
@@ -1465,7 +1464,7 @@ namespace NorvoDor
                     lblInformation.Text = "İŞLEM BAŞARILI";
                 }
             }
-            else
+            else if (rsltDetail != null)
             {
                 FcrError err = rsltDetail.ResponseError;
                 if (err == FcrError.ReferenceNumberUsedBefore)
@@ -1927,7 +1926,7 @@ namespace NorvoDor
         /// <summary>
         /// Applies to the last group only, and only if that is an item with no adjustment yet.
         /// Input without a comma is a percent. With a comma it is a fixed amount. Example: 2 ×
-        /// 12.50 = 25.00, input 10 → 2.50 off. Groups[Count-1] throws on an empty basket.
+        /// 12.50 = 25.00, input 10 → 2.50 off. An empty basket has no group, so nothing happens.
         /// </summary>
         private void btnDiscount_Click(object sender, EventArgs e)
         {
@@ -1939,6 +1938,8 @@ namespace NorvoDor
                 txtInput.Text = "";
                 return;
             }
+            if (listViewDetail.Groups.Count == 0)
+                return;
             ListViewGroup lvGroup = listViewDetail.Groups[listViewDetail.Groups.Count - 1];
             if (lvGroup.Tag is TransactionItem)
             {
@@ -2233,6 +2234,8 @@ namespace NorvoDor
                 txtInput.Text = "";
                 return;
             }
+            if (listViewDetail.Groups.Count == 0)
+                return;
             ListViewGroup lvGroup = listViewDetail.Groups[listViewDetail.Groups.Count - 1];
             if (lvGroup.Tag is TransactionItem)
             {
@@ -2287,7 +2290,8 @@ namespace NorvoDor
         }
 
         /// <summary>
-        /// Sends the basket with cancel set, then clears the view whatever the result.
+        /// Sends the basket with cancel set, then clears the view and frees the basket whatever
+        /// the result.
         /// </summary>
         private void btnClearBasket_Click(object sender, EventArgs e)
         {
@@ -2297,6 +2301,7 @@ namespace NorvoDor
             listViewDetail.Groups.Clear();
             listViewDetail.Columns.Clear();
             lblInformation.Text = "";
+            basketStatus = BasketState.Free;
         }
         private void btnEnter_Click(object sender, EventArgs e)
         {

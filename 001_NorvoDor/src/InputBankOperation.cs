@@ -140,6 +140,7 @@ namespace NorvoDor
             // 
             // cmbOpTypes
             // 
+            this.cmbOpTypes.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbOpTypes.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(162)));
             this.cmbOpTypes.FormattingEnabled = true;
             this.cmbOpTypes.Items.AddRange(new object[] {

@@ -51,6 +51,7 @@ namespace NorvoDor
 
         public void SetCustoms(string caption, string message)
         {
+            this.Text = caption;
             this.lblDescription.Text = message;
         }
 
@@ -60,9 +61,11 @@ namespace NorvoDor
         /// </summary>
         public new static DialogResult ShowMessage(string caption, string detail)
         {
-            InputConfirm objInput = new InputConfirm();
-            objInput.SetCustoms(caption, detail);
-            return objInput.ShowDialog();
+            using (InputConfirm objInput = new InputConfirm())
+            {
+                objInput.SetCustoms(caption, detail);
+                return objInput.ShowDialog();
+            }
         }
 
     }

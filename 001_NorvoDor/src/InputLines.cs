@@ -46,12 +46,12 @@ namespace NorvoDor
             txt.Location = new System.Drawing.Point(ROW_LBL_WIDTH + lbl.Location.X, y);
             txt.Name = "txtLine" + (rowNum + 1);
             txt.Size = new System.Drawing.Size(ROW_TXT_WIDTH, ROW_HEIGHT);
-            txt.TabIndex = rowNum;
+            txt.TabIndex = 3 * rowNum + 1;
 
             chk.Location = new System.Drawing.Point(ROW_TXT_WIDTH + txt.Location.X, y);
             chk.Name = "chkLine" + (rowNum + 1);
             chk.Text = "B";
-            chk.TabIndex = 2 * rowNum;
+            chk.TabIndex = 3 * rowNum + 2;
 
             this.Controls.Add(lbl);
             this.Controls.Add(txt);

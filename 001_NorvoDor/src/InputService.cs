@@ -218,7 +218,7 @@ namespace NorvoDor
             // 
             this.numerDevicePort.Location = new System.Drawing.Point(147, 35);
             this.numerDevicePort.Maximum = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
@@ -311,7 +311,7 @@ namespace NorvoDor
         /// <summary>
         /// Runs the two digit checks, copies the form into the shared VendorInfo, saves it and
         /// republishes it. Each step runs only while ret is still 0. Returns 0 on success, -1 from
-        /// a failed check or save. Any exception is swallowed and returns the ret reached so far.
+        /// a failed check, a failed save or any exception.
         /// </summary>
         private int CheckInputs()
         {
@@ -348,7 +348,7 @@ namespace NorvoDor
                     SetVendorInfo(vendorInfo);
                 }
             }
-            catch { }
+            catch { ret = -1; }
 
             return ret;
         }
@@ -356,7 +356,7 @@ namespace NorvoDor
         private void InputService_Load(object sender, EventArgs e)
         {
             // Prefills IP and port from the last pairing. Assigning Value throws if the stored
-            // port is outside 0..65536.
+            // port is outside 0..65535.
             PairData lastPair = CoreApi.GetInstance().GetLastPairInfo();
             if( lastPair != null )
             {
@@ -412,9 +412,11 @@ namespace NorvoDor
 
         private void ShowMessage(string caption, string message)
         {
-            InputConfirm form = new InputConfirm();
-            form.SetCustoms(caption, message);
-            form.ShowDialog();
+            using (InputConfirm form = new InputConfirm())
+            {
+                form.SetCustoms(caption, message);
+                form.ShowDialog();
+            }
         }
 
         /// <summary>

@@ -164,8 +164,8 @@ namespace NorvoDor
             }
             
             //Gradient çizim
-            LinearGradientBrush lgb = new LinearGradientBrush(btn.DisplayRectangle, gradientStartColor, buttonTextColor, 30, true);
-            e.Graphics.FillRectangle(lgb, btn.DisplayRectangle);
+            using (LinearGradientBrush lgb = new LinearGradientBrush(btn.DisplayRectangle, gradientStartColor, buttonTextColor, 30, true))
+                e.Graphics.FillRectangle(lgb, btn.DisplayRectangle);
             
             //Buton'un yazı çizimi
             e.Graphics.DrawString(btn.Text, btn.Font, Brushes.AntiqueWhite, new Point(10, 3));

@@ -183,6 +183,22 @@ namespace NorvoDor.Tests
             }
         }
 
+        /// <summary>Pairing goes no further when the core can't be created from the vendor identity.</summary>
+        [Fact]
+        public void J2_PairingStopsWhenTheCoreCannotBeCreated()
+        {
+            using (InputService dialog = new InputService())
+            {
+                dialog.OnVendorInfoChanged += vendor => { throw new InvalidOperationException(); };
+                dialog.Show();
+                List<Form> seen = PanelSlipTests.Answering(Get<Button>(dialog, "btnSubmit").PerformClick, dlg =>
+                {
+                    if (dlg is InputConfirm) Get<Button>(dlg, "btnSubmit").PerformClick();
+                });
+                Assert.DoesNotContain(seen, dlg => dlg is InputConfirm);
+            }
+        }
+
         [Fact]
         public void J3_SubtotalSurchargeClearsTheTypedNumber()
         {
@@ -195,6 +211,21 @@ namespace NorvoDor.Tests
                 Press(panel, "btnSurcharge");
 
                 Assert.Equal("", Get<TextBox>(panel, "txtInput").Text);
+            }
+        }
+
+        /// <summary>Discount and surcharge on an empty basket do nothing.</summary>
+        [Fact]
+        public void J3_AdjustmentOnAnEmptyBasketIsIgnored()
+        {
+            DetCntrlSales panel = SalesPanel(10m);
+            using (Host(panel))
+            {
+                Press(panel, "btnNum5");
+                Press(panel, "btnDiscount");
+                Press(panel, "btnSurcharge");
+
+                Assert.Empty(Lines(panel));
             }
         }
 
@@ -232,6 +263,32 @@ namespace NorvoDor.Tests
             }
         }
 
+        /// <summary>Emptying a basket in payment before pairing frees it for the next sale.</summary>
+        [Fact]
+        public void J5_EmptyBasketWithNoPairingFreesTheBasket()
+        {
+            string serialFile = AppDomain.CurrentDomain.BaseDirectory + "last_serial.dat";
+            byte[] serial = Snapshot(serialFile);
+            DetCntrlSales panel = SalesPanel(3m);
+            using (Host(panel))
+            {
+                Press(panel, "btnSection1");
+                Press(panel, "btnCash");
+                File.WriteAllText(serialFile, "NOTPAIRED");
+                try
+                {
+                    PanelSlipTests.Answering(Get<Button>(panel, "btnClearBasket").PerformClick, dlg => Get<Button>(dlg, "btnSubmit").PerformClick());
+                }
+                finally
+                {
+                    Restore(serialFile, serial);
+                }
+                Press(panel, "btnSection1");
+
+                Assert.Single(Lines(panel));
+            }
+        }
+
         [Fact]
         public void J6_ReturnReceiptReachesTheRegister()
         {
@@ -244,6 +301,13 @@ namespace NorvoDor.Tests
                 Press(panel, "btnReturn");
 
                 Assert.Contains("IADE FISI TS 00005004 Z 1 FIS 1 EKU 1 TUTAR", Journal());
+
+                // A VAT above 100 for a larger receipt.
+                Get<NumericUpDown>(panel, "numerAmount").Value = 1000m;
+                Get<NumericUpDown>(panel, "numerKDV").Value = 150m;
+                Press(panel, "btnReturn");
+
+                Assert.Contains("TUTAR 1000.00 KDV 150.00", Journal());
             }
         }
 
@@ -492,6 +556,18 @@ namespace NorvoDor.Tests
                         if (dlg is InputNumeric) Get<NumericUpDown>(dlg, "numerInput").Value = 5005;
                         Get<Button>(dlg, "btnSubmit").PerformClick();
                     });
+
+                    // Sonuç Al lists that receipt; for a reference the register doesn't know, it lists none.
+                    ListView result = Get<ListView>(panel, "listViewResult");
+                    Action<int> resultOf = refNo => PanelSlipTests.Answering(Get<Button>(panel, "btnGetSaleResult").PerformClick, dlg =>
+                    {
+                        if (dlg is InputNumeric) Get<NumericUpDown>(dlg, "numerInput").Value = refNo;
+                        Get<Button>(dlg, "btnSubmit").PerformClick();
+                    });
+                    resultOf(5005);
+                    Assert.True(result.Visible);
+                    resultOf(5098);
+                    Assert.False(result.Visible);
                 }
             }
             finally

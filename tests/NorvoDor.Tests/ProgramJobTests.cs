@@ -550,23 +550,19 @@ namespace NorvoDor.Tests
                 using (Host(panel))
                 {
                     Press(panel, "btnInstance");
-                    // The reference number, then the core's result message.
-                    PanelSlipTests.Answering(Get<Button>(panel, "btnClearBasket").PerformClick, dlg =>
-                    {
-                        if (dlg is InputNumeric) Get<NumericUpDown>(dlg, "numerInput").Value = 5005;
-                        Get<Button>(dlg, "btnSubmit").PerformClick();
-                    });
-
-                    // Sonuç Al lists that receipt; for a reference the register doesn't know, it lists none.
-                    ListView result = Get<ListView>(panel, "listViewResult");
-                    Action<int> resultOf = refNo => PanelSlipTests.Answering(Get<Button>(panel, "btnGetSaleResult").PerformClick, dlg =>
+                    // Each step asks for the reference number, then shows the core's result message.
+                    Action<string, int> step = (button, refNo) => PanelSlipTests.Answering(Get<Button>(panel, button).PerformClick, dlg =>
                     {
                         if (dlg is InputNumeric) Get<NumericUpDown>(dlg, "numerInput").Value = refNo;
                         Get<Button>(dlg, "btnSubmit").PerformClick();
                     });
-                    resultOf(5005);
+                    step("btnClearBasket", 5005);
+
+                    // Sonuç Al lists that receipt; for a reference the register doesn't know, it lists none.
+                    ListView result = Get<ListView>(panel, "listViewResult");
+                    step("btnGetSaleResult", 5005);
                     Assert.True(result.Visible);
-                    resultOf(5098);
+                    step("btnGetSaleResult", 5098);
                     Assert.False(result.Visible);
                 }
             }

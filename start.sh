@@ -12,7 +12,7 @@ set -euo pipefail
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 PORT="${1:-${NORVODOR_PORT:-5001}}"
 STANDIN="$ROOT/stubs/RegisterStandIn/bin/Debug/net48/RegisterStandIn.exe"
-APPDIR="$ROOT/001_NorvoDor/bin/Debug/net48"
+APPDIR="$ROOT/NorvoDor/bin/Debug/net48"
 
 cd "$ROOT"
 dotnet build NorvoDor.sln

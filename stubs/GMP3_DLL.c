@@ -2,7 +2,7 @@
  * GMP3_DLL.c - plain stand-in for the fiscal register's native library GMP3_DLL.dll.
  *
  * The real library and the register are a device that does not exist here. This file exports
- * every function 002_IntegrationCore/src/DllOperations.cs imports, with the same signatures, and
+ * every function IntegrationCore/src/DllOperations.cs imports, with the same signatures, and
  * forwards each exchange over TCP to the register stand-in at the ip:port given in COMPARAM: one
  * connection per exchange (connect, write the request bytes, read the reply until the server
  * closes the connection or the buffer is full, close). No encryption, no real pairing protocol.

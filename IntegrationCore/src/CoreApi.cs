@@ -143,10 +143,10 @@ namespace IntegrationCore
             List<byte> listMessage = new List<byte>();
             // The only payload is the current sequence number, a 3-byte numeric TLV, wrapped in
             // the FF8A05 container.
-            listMessage.AddRange(UtilGMP.GetNumberInTLV(0xDF8208, 3, sequenceNr));
+            listMessage.AddRange(UtilGMP.GetNumberInTLV(TransactDataTag.TAG_SEQUENCE, GMPConstants.LEN_SEQUENCE, sequenceNr));
 
             List<byte> bFinalMessage = new List<byte>();
-            bFinalMessage.AddRange(UtilGMP.GetDataInTLV(0xFF8A05, listMessage)); // DATA pack (5-6bytes for tag) + rest
+            bFinalMessage.AddRange(UtilGMP.GetDataInTLV(ReqMsgToFCR.REQ_FISCAL_REFERENCE, listMessage)); // DATA pack (5-6bytes for tag) + rest
 
 
 
@@ -208,11 +208,11 @@ namespace IntegrationCore
             listMessage.Add(cLock);
 
             List<byte> bMessage = new List<byte>();
-            bMessage.AddRange(UtilGMP.GetDataInTLV(0xDFE04E, listMessage)); // DATA pack (5-6bytes for tag) + rest
+            bMessage.AddRange(UtilGMP.GetDataInTLV(CrTag.TAG_LOCK_KEYS, listMessage)); // DATA pack (5-6bytes for tag) + rest
 
             List<byte> bRequest = new List<byte>();
             // combine 2
-            bRequest.AddRange(UtilGMP.GetDataInTLV(0xFF8A02, bMessage));
+            bRequest.AddRange(UtilGMP.GetDataInTLV(ReqMsgToFCR.REQ_DOWNLOAD_SETTINGS, bMessage));
 
 
             // debug with text 
@@ -656,8 +656,8 @@ namespace IntegrationCore
 
                 // Each InsertRange puts bytes at the front, so the final layout is the FF8A0A tag,
                 // then the 3-byte BCD version, then the products.
-                productBlock.InsertRange(0, UtilGMP.ConvertIntToBCD(version, 3));
-                productBlock.InsertRange(0, UtilGMP.HexToByteArray(0xFF8A0A));
+                productBlock.InsertRange(0, UtilGMP.ConvertIntToBCD(version, CrLength.LEN_VERSION));
+                productBlock.InsertRange(0, UtilGMP.HexToByteArray(ReqMsgToFCR.REQ_DOWNLOAD_PLU_FILE));
 
                 // debug with text 
                 if (OnDebugTlv != null)
@@ -898,7 +898,7 @@ namespace IntegrationCore
 
             // The logo is sent in 1024-byte blocks. For example, 2500 bytes give 2 plus 1 = 3
             // blocks. An empty file gives 0 blocks, but the do-while still sends block 1.
-            int iOkcBlockCnt = (logo.Length / 1024) + ((logo.Length % 1024) > 0 ? 1 : 0);
+            int iOkcBlockCnt = (logo.Length / CrLength.BMP_BLOCK_SIZE) + ((logo.Length % CrLength.BMP_BLOCK_SIZE) > 0 ? 1 : 0);
 
             // The request object is built once; each block takes the current sequence number.
             FCRRequest request = new FCRRequest();
@@ -1100,12 +1100,12 @@ namespace IntegrationCore
 
             List<byte> bMessage = new List<byte>();
             // Unlike KeyLock, the sequence number is carried inside the command container here.
-            bMessage.AddRange(UtilGMP.GetNumberInTLV(0xDF8208, 3, sequenceNr));
-            bMessage.AddRange(UtilGMP.GetDataInTLV(0xDFE030, listMessage)); // DATA pack (5-6bytes for tag) + rest
+            bMessage.AddRange(UtilGMP.GetNumberInTLV(TransactDataTag.TAG_SEQUENCE, GMPConstants.LEN_SEQUENCE, sequenceNr));
+            bMessage.AddRange(UtilGMP.GetDataInTLV(CrTag.TAG_DRAWER_OPERATIONS, listMessage)); // DATA pack (5-6bytes for tag) + rest
 
             List<byte> bRequest = new List<byte>();
             // combine 2
-            bRequest.AddRange(UtilGMP.GetDataInTLV(0xFF8A0C, bMessage));
+            bRequest.AddRange(UtilGMP.GetDataInTLV(ReqMsgToFCR.REQ_USER_LOGIN, bMessage));
 
 
             // debug with text 

@@ -197,7 +197,7 @@ namespace IntegrationCore
         /// </summary>
         internal static DateTime GetDateFromBcd(byte[] data, int index, out int nextIndex)
         {
-            nextIndex = index + 3;
+            nextIndex = index + GMPConstants.LEN_DATE;
             try
             {
                 return new DateTime(2000 + ConvertBcdToInt(data, index, 1), ConvertBcdToInt(data, index + 1, 1), ConvertBcdToInt(data, index + 2, 1));
@@ -213,7 +213,7 @@ namespace IntegrationCore
         /// </summary>
         internal static DateTime AddTimeFromBcd(byte[] data, int index, out int nextIndex, DateTime date)
         {
-            nextIndex = index + 3;
+            nextIndex = index + GMPConstants.LEN_TIME;
             return date.Date.AddHours(ConvertBcdToInt(data, index, 1)).AddMinutes(ConvertBcdToInt(data, index + 1, 1)).AddSeconds(ConvertBcdToInt(data, index + 2, 1));
         }
 

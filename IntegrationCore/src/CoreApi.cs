@@ -93,8 +93,7 @@ namespace IntegrationCore
                 // Trailing NUL characters are stripped so a zero-padded file still gives a clean
                 // serial. Leading or embedded NULs are kept.
                 char[] charsToTrim = { '\0' };
-                String strFile_content = (File.ReadAllText(strLastWorkedSerial)).TrimEnd(charsToTrim);
-                strReturn = strFile_content;
+                strReturn = File.ReadAllText(strLastWorkedSerial).TrimEnd(charsToTrim);
             }
             catch
             {
@@ -1092,11 +1091,10 @@ namespace IntegrationCore
 
             List<byte> listMessage = new List<byte>();
 
-            // Always zero. Unlike KeyLock, this payload is the fixed pair 0x00 0x00.
-            byte cLock = 0;
+            // Unlike KeyLock, this payload is the fixed pair 0x00 0x00.
 
             listMessage.Add(0x00);
-            listMessage.Add(cLock);
+            listMessage.Add(0x00);
 
             List<byte> bMessage = new List<byte>();
             // Unlike KeyLock, the sequence number is carried inside the command container here.

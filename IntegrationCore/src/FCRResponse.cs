@@ -173,25 +173,25 @@ namespace IntegrationCore
                     // The common tags below advance by their own fixed sizes, not by tagLen.
                     switch (tag) {
                         //Sequence number
-                        case 14647816:
+                        case TransactDataTag.TAG_SEQUENCE:
                             // 3 BCD bytes give up to 6 digits, so 12 34 56 reads as 123456.
                             sequence = UtilGMP.ConvertBcdToInt(response, index, 3);
                             index += 3;
                             break;
                         //Terminal date
-                        case 14647817:
+                        case TransactDataTag.TAG_OP_DATE:
                             // The date helper moves index past the bytes it consumed, however many
                             // that is.
                             terminalDate = UtilGMP.GetDateFromBcd(response, index, out index);
                             break;
                         //Terminal date in time format
-                        case 14647818:
+                        case TransactDataTag.TAG_OP_TIME:
                             // The time is combined with the terminalDate read so far, so it
                             // depends on the date tag having come before it.
                             terminalDate = UtilGMP.AddTimeFromBcd(response, index, out index, terminalDate);
                             break;
                         //Response code of message
-                        case 14647821:
+                        case TransactDataTag.TAG_RESP_CODE:
                             //Read response string and parse error type from response code
                             ResponseCode = UtilGMP.DefaultEncoding.GetString(response, index, 2);
                             //When response code string is not "00", mark it as parsing error
@@ -249,7 +249,7 @@ namespace IntegrationCore
             outIndex = offset;
             switch (tag) {
                 //Block of FCR id last z no and last doc no
-                case 14671879:
+                case CrTag.TAG_FISCALREF_BLOCK:
                     // At least 11 for fiscal id, 2 for Z and 3 for DocNo is needed
                     if (tagLen < 16) {
                         parseError = FcrError.InvalidBlockLen;
@@ -270,29 +270,29 @@ namespace IntegrationCore
                     }
                     break;
                 //Vatgroup version
-                case 14671878:
+                case CrTag.TAG_VATGRUP_VERSION:
                     // A version is BCD spread over the whole tag content, so its digit count
                     // follows tagLen.
                     fiscalRef.VatGrpVersion = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
                 //Section version
-                case 14671877:
+                case CrTag.TAG_SECTION_VERSION:
                     fiscalRef.SectionVersion = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
                 //Product version
-                case 14671876:
+                case CrTag.TAG_PRODUCT_VERSION:
                     fiscalRef.ProductVersion = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
                 //Sale reference no is a bcd
-                case 14671880:
+                case CrTag.TAG_SALEREF_NUMBER:
                     fiscalRef.SaleReferenceNr = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
                 //Bank info block
-                case 14671910:
+                case CrTag.TAG_BANK_LIST:
                     //Count and bank entries of 26 bytes each must be inside the data
                     if (tagLen < 1) {
                         parseError = FcrError.InvalidBlockLen;
@@ -344,7 +344,7 @@ namespace IntegrationCore
             outIndex = offset;
             switch (tag) {
                 //Sale reference no
-                case 14671880:
+                case CrTag.TAG_SALEREF_NUMBER:
                     saleResult.SaleRefNr = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
@@ -366,7 +366,7 @@ namespace IntegrationCore
             outIndex = offset;
             switch (tag) {
                 //Reference number of the bank transaction
-                case 14671909:
+                case CrTag.TAG_BANK_REF_NO:
                     bankResponse.ReferenceNr = UtilGMP.DefaultEncoding.GetString(data, offset, 12);
                     offset += tagLen;
                     break;
@@ -389,7 +389,7 @@ namespace IntegrationCore
         {
             // Key lock expects the same message id as ParseSettingDownload, so either reply is
             // accepted by both methods.
-            ParseResponse(response, len, 16748034, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_DOWNLOAD_SETTINGS, OnDefaultMsgTag, null);
             return parseError; 
         }
 
@@ -397,7 +397,7 @@ namespace IntegrationCore
         internal FcrError ParseOpenDrawer(byte[] response, int len)
         {
             // Open drawer expects the same message id as ParseCashier.
-            ParseResponse(response, len, 16748044, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_USER_LOGIN, OnDefaultMsgTag, null);
             return parseError; 
         }
 
@@ -407,14 +407,14 @@ namespace IntegrationCore
             FiscalReference fiscalRef = new FiscalReference();
             // The reference object is returned even when parsing failed; the error is available
             // only through ParsingError.
-            ParseResponse(response, len, 16748037, OnFiscalReferenceTag, fiscalRef);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_FISCAL_REFERENCE, OnFiscalReferenceTag, fiscalRef);
             return fiscalRef;
         }
 
         //Parses the fcr response of setting download and returns the response
         internal FcrError ParseSettingDownload(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748034, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_DOWNLOAD_SETTINGS, OnDefaultMsgTag, null);
             return parseError; 
         }
 
@@ -422,7 +422,7 @@ namespace IntegrationCore
         internal ResultDetails ParseSaleRequest(byte[] response, int len)
         {
             ResultDetails resultDetails = new ResultDetails();
-            ParseResponse(response, len, 16748038, OnSaleRequestTag, resultDetails);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_SALE, OnSaleRequestTag, resultDetails);
             //Syncronize erros
             resultDetails.SetResponseError(ParsingError);
             return resultDetails;
@@ -437,7 +437,7 @@ namespace IntegrationCore
             outIndex = offset;
             switch (tag) {
                 //Transaction reference id of sale
-                case 14671880:
+                case CrTag.TAG_SALEREF_NUMBER:
                     //Skip tag value, it is not needed for the sale result
                     offset += tagLen;
                     break;
@@ -445,7 +445,7 @@ namespace IntegrationCore
                 //Short or large versions are same. There are some additional fields of large version,
                 //not sent in short form. Because we need all fields of the large result even if the request
                 //is short version we parse the large version structure ignoring additional fields
-                case 14671914:
+                case CrTag.TAG_SALE_BLOCK:
                 // Both tags share the leading layout. Fields that only the large form has are
                 // skipped by advancing offset by tagLen at the end.
                 case 14671918:
@@ -579,7 +579,7 @@ namespace IntegrationCore
                     break;
 
                 //Read exchange payment details in secondary and other currency
-                case 14671948:
+                case CrTag.TAG_EXCHANGE_BLOCK:
                     //Exchange count
                     if (tagLen < 1) {
                         parseError = FcrError.InvalidBlockLen;
@@ -611,7 +611,7 @@ namespace IntegrationCore
                     break;
 
                 //Read other payment details
-                case 14671966:
+                case CrTag.TAG_OTHER_PAY_BLOCK:
                     //Other payment count
                     if (tagLen < 1) {
                         parseError = FcrError.InvalidBlockLen;
@@ -655,7 +655,7 @@ namespace IntegrationCore
         internal ResultDetails ParseSaleResult(byte[] response, int len)
         {
             ResultDetails resultDetails = new ResultDetails();
-            ParseResponse(response, len, 16748038, OnSaleResultTag, resultDetails);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_SALE, OnSaleResultTag, resultDetails);
             //Syncronize erros
             resultDetails.SetResponseError(ParsingError);
             return resultDetails;
@@ -670,7 +670,7 @@ namespace IntegrationCore
             outIndex = offset;
             switch (tag) {
                 //Parse content as an zblock relative
-                case 14671930:
+                case CrTag.TAG_ZDETAIL_BLOCK:
                     try
                     {
                         // If ZDetail throws, no Z block is stored and the reply is an error. The
@@ -711,7 +711,7 @@ namespace IntegrationCore
         {
             ZResponse zResponse = new ZResponse();
             // X and Z replies share one message id and one tag handler.
-            ParseResponse(response, len, 16748040, OnXZReportTag, zResponse);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_Z_DATA, OnXZReportTag, zResponse);
             //Syncronize erros
             zResponse.SetResponseError(ParsingError);
             return zResponse;
@@ -731,37 +731,37 @@ namespace IntegrationCore
             switch (tag)
             {
                 //Parse block number of current setting upload response
-                case 14671898:
+                case CrTag.TAG_BLOCK_NR:
                     dataSetting.BlockNumber = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
 
                 //Parse total block counter of current setting upload response
-                case 14671897:
+                case CrTag.TAG_BLOCK_COUNT:
                     dataSetting.BlockCount = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
 
                 //Parse section version of the setting of the device that is being downloaded
-                case 14671877:
+                case CrTag.TAG_SECTION_VERSION:
                     dataSetting.HeadItems.SectionVersion = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
 
                 //Parse product version of the setting of the device that is being downloaded
-                case 14671876:
+                case CrTag.TAG_PRODUCT_VERSION:
                     dataSetting.HeadItems.ProductVersion = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
 
                 //Parse vatgroup version of the setting of the device that is being downloaded
-                case 14671878:
+                case CrTag.TAG_VATGRUP_VERSION:
                     dataSetting.HeadItems.VatGrpVersion = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
                     offset += tagLen;
                     break;
 
                 //Parse section list of the setting that is being downloaded
-                case 14671901:
+                case CrTag.TAG_SECTION_BLOCK:
                     try {
                         // Each list is read with its own cursor and then skipped by tagLen, so a
                         // malformed list cannot shift later tags. An exception leaves only the
@@ -810,7 +810,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse product list of the setting that is being downloaded
-                case 14671899:
+                case CrTag.TAG_PRODUCT_BLOCK:
                     try
                     {
                         int cur = offset;
@@ -862,7 +862,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse vatgroup list of the setting that is being downloaded
-                case 14671903:
+                case CrTag.TAG_VATGRP_BLOCK:
                     try
                     {
                         int cur = offset;
@@ -889,7 +889,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse receipt header content  of the setting that is being downloaded
-                case 14671946:
+                case CrTag.TAG_RCPT_HEADER_BLOCK:
                     try
                     {
                         int cur = offset;
@@ -917,7 +917,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse cashier list of the setting that is being downloaded
-                case 14671947:
+                case CrTag.TAG_CASHIER_BLOCK:
                     try
                     {
                         int cur = offset;
@@ -952,7 +952,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse other fiscal payment exchance list of the setting that is being downloaded
-                case 14671948:
+                case CrTag.TAG_EXCHANGE_BLOCK:
                     try
                     {
                         int cur = offset;
@@ -983,7 +983,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse other fiscal payment types list of the setting that is being downloaded
-                case 14671966:
+                case CrTag.TAG_OTHER_PAY_BLOCK:
                     try
                     {
                         int cur = offset;
@@ -1011,7 +1011,7 @@ namespace IntegrationCore
                     offset += tagLen;
                     break;
                 // This tag is stepped over without reading its content.
-                case 14671949 :
+                case CrTag.TAG_OTHER_SETTING_BLOCK :
                     offset += tagLen;
                     break;
                 //Simply ignore this, which is empty list of settings
@@ -1027,42 +1027,42 @@ namespace IntegrationCore
         //Parses the cashier response from communication bytes. The bytes can contain the parsing error code
         internal FcrError ParseCashier(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748044, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_USER_LOGIN, OnDefaultMsgTag, null);
             return parseError; 
         }
 
         //Parses the Slip info response from communication bytes. The bytes can contain the parsing error code
         internal FcrError ParseSlipMsg(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748045, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_PRINT_SLIP, OnDefaultMsgTag, null);
             return parseError; 
         }
 
         //Parses the ecr rem setting response from communication bytes. The bytes can contain the parsing error code
         internal FcrError ParseRemoveSettings(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748046, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_REMOVE_SETTINGS, OnDefaultMsgTag, null);
             return parseError; 
         }
 
         //Parses the ecrbitmap upload response from communication bytes. The bytes can contain the parsing error code
         internal FcrError ParseBitmapResponse(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748047, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_PROG_BITMAP_LOGO, OnDefaultMsgTag, null);
             return parseError; 
         }
 
         //Parses the transaction file response from communication bytes. The bytes can contain the parsing error code
         internal FcrError ParseTranFileResponse(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748035, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_TRANSACTION_FILE, OnDefaultMsgTag, null);
             return ParsingError; 
         }
 
         //Parses the setting response from communication bytes. The bytes can contain the parsing error code
         internal FcrError ParseBulkResponse(byte[] response, int len)
         {
-            ParseResponse(response, len, 16748130, OnDefaultMsgTag, null);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_BULKDATA, OnDefaultMsgTag, null);
             return parseError; 
         }
 
@@ -1070,7 +1070,7 @@ namespace IntegrationCore
         internal BankResponse ParseBankOptions(byte[] response, int len)
         {
             BankResponse bankResponse = new BankResponse();
-            ParseResponse(response, len, 16748049, OnBankOperationTag, bankResponse);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_BANK_OPTIONS, OnBankOperationTag, bankResponse);
             //Syncronize erros
             bankResponse.SetResponseError(ParsingError);
             return bankResponse;
@@ -1081,7 +1081,7 @@ namespace IntegrationCore
         {
             ReturnReceiptResponse returnReceipt = new ReturnReceiptResponse();
             // The default handler ignores the object passed in, so only the error is filled.
-            ParseResponse(response, len, 16748050, OnDefaultMsgTag, returnReceipt);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_RETURN_RECEIPT, OnDefaultMsgTag, returnReceipt);
             //Syncronize erros
             returnReceipt.SetResponseError(ParsingError);
             return returnReceipt;
@@ -1092,7 +1092,7 @@ namespace IntegrationCore
         {
             // Parsed items are added to the caller's settingData, so feeding several blocks into
             // one instance builds up the lists.
-            ParseResponse(response, len, 16748041, OnSettingUpload, settingData);
+            ParseResponse(response, len, RspMsgFromFCR.RSP_UPLOAD_SETTINGS, OnSettingUpload, settingData);
             return ParsingError;
         }
     }

@@ -26,7 +26,7 @@ namespace IntegrationCore
             // reordering or renumbering its members changes which operation a caller triggers.
             UnmanagedCmd unmCommand = (UnmanagedCmd)command;
 
-            MemoryStream streamResult = null;
+            MemoryStream streamParams = null;
             XmlSerializer serializer = null;
             byte[] arrRead = null;
 
@@ -36,7 +36,7 @@ namespace IntegrationCore
                 byte[] arrXmlData = System.Text.Encoding.UTF8.GetBytes(strXml);
                 // Every command that takes XML reads it from this one stream, so each case may
                 // deserialize from it at most once.
-                streamResult = new MemoryStream(arrXmlData);
+                streamParams = new MemoryStream(arrXmlData);
             }
             catch(Exception)
             {
@@ -54,7 +54,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.Init:
                         serializer = new XmlSerializer(typeof(InitValues));
 
-                        InitValues initVals = (InitValues)serializer.Deserialize(streamResult);
+                        InitValues initVals = (InitValues)serializer.Deserialize(streamParams);
 
                         // Init must run before any other command, since every other case reaches
                         // the register through the instance it creates.
@@ -72,7 +72,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.Pair:
                         serializer = new XmlSerializer(typeof(PairData));
 
-                        PairData pairData = (PairData)serializer.Deserialize(streamResult);
+                        PairData pairData = (PairData)serializer.Deserialize(streamParams);
 
                         PairResult pairResult = CoreApi.GetInstance().PairWithCr(pairData.DeviceIp, pairData.Port, false);
 
@@ -99,7 +99,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.Login:
                         serializer = new XmlSerializer(typeof(LoginData));
 
-                        LoginData loginData = (LoginData)serializer.Deserialize(streamResult);
+                        LoginData loginData = (LoginData)serializer.Deserialize(streamParams);
 
                         fcrError = CoreApi.GetInstance().LogIn(loginData.UserId, loginData.Password);
 
@@ -114,7 +114,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.TrySale:
                         serializer = new XmlSerializer(typeof(SaleData));
 
-                        SaleData sData = (SaleData)serializer.Deserialize(streamResult);
+                        SaleData sData = (SaleData)serializer.Deserialize(streamParams);
 
                         ResultDetails result = CoreApi.GetInstance().TrySale(sData, false);
 
@@ -129,7 +129,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.GetSaleResult:
                         serializer = new XmlSerializer(typeof(ResultReqData));
 
-                        ResultReqData resReqData = (ResultReqData)serializer.Deserialize(streamResult);
+                        ResultReqData resReqData = (ResultReqData)serializer.Deserialize(streamParams);
 
                         ResultDetails saleResult = CoreApi.GetInstance().TrySaleResult(resReqData.HeadItems, resReqData.SaleRefNumber);
 
@@ -152,9 +152,9 @@ namespace IntegrationCore
                     case UnmanagedCmd.TrySettingDownload:
                         serializer = new XmlSerializer(typeof(SettingData));
 
-                        SettingData loginSData = (SettingData)serializer.Deserialize(streamResult);
+                        SettingData settingData = (SettingData)serializer.Deserialize(streamParams);
 
-                        fcrError = CoreApi.GetInstance().TrySettingDownload(loginSData);
+                        fcrError = CoreApi.GetInstance().TrySettingDownload(settingData);
 
                         strResult = PrepareResponse(fcrError, "");
                         break;
@@ -171,7 +171,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.XReport:
                         serializer = new XmlSerializer(typeof(HeadBlock));
 
-                        HeadBlock headBlockX = (HeadBlock)serializer.Deserialize(streamResult);
+                        HeadBlock headBlockX = (HeadBlock)serializer.Deserialize(streamParams);
 
                         fcrError = CoreApi.GetInstance().PrintXReport(headBlockX);
 
@@ -180,7 +180,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.ZReport:
                         serializer = new XmlSerializer(typeof(HeadBlock));
 
-                        HeadBlock headBlockZ = (HeadBlock)serializer.Deserialize(streamResult);
+                        HeadBlock headBlockZ = (HeadBlock)serializer.Deserialize(streamParams);
 
                         fcrError = CoreApi.GetInstance().PrintZReport(headBlockZ);
 
@@ -213,7 +213,7 @@ namespace IntegrationCore
                     case UnmanagedCmd.ZDetail:
                         serializer = new XmlSerializer(typeof(HeadBlock));
 
-                        HeadBlock headBlock = (HeadBlock)serializer.Deserialize(streamResult);
+                        HeadBlock headBlock = (HeadBlock)serializer.Deserialize(streamParams);
 
                         // The error code comes from zResponse.ResponseError rather than fcrError,
                         // so a failed request still returns whatever ZBlock was serialized.
@@ -257,7 +257,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(ReturnReceipt));
 
-                        ReturnReceipt returnReceipt = (ReturnReceipt)serializer.Deserialize(streamResult);
+                        ReturnReceipt returnReceipt = (ReturnReceipt)serializer.Deserialize(streamParams);
 
                         ReturnReceiptResponse returnReceiptResp = CoreApi.GetInstance().SendReturnReceipt(returnReceipt);
 
@@ -267,7 +267,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(SlipInfo));
 
-                        SlipInfo slipInfo = (SlipInfo)serializer.Deserialize(streamResult);
+                        SlipInfo slipInfo = (SlipInfo)serializer.Deserialize(streamParams);
 
                         fcrError = CoreApi.GetInstance().SendSlip(slipInfo);
 
@@ -278,7 +278,7 @@ namespace IntegrationCore
 
                         serializer = new XmlSerializer(typeof(BankRequest));
 
-                        BankRequest bankRequest = (BankRequest)serializer.Deserialize(streamResult);
+                        BankRequest bankRequest = (BankRequest)serializer.Deserialize(streamParams);
 
                         BankResponse bankResponse = CoreApi.GetInstance().SendBankOpts(bankRequest);
 

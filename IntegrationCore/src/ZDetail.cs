@@ -341,16 +341,14 @@ namespace IntegrationCore
             // bytes.
             for (int i = 0; i < 8; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-                sectionTotals.Add(temp);
+                sectionTotals.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
             }
 
             // Eight section names of 24 bytes each, decoded with the default encoding and kept
             // with any padding the device sends.
             for (int i = 0; i < 8; i++)
             {
-                string temp = GetString(detail, index, 24, out index);
-                sectionNames.Add(temp);
+                sectionNames.Add(GetString(detail, index, 24, out index));
             }
 
             // Section quantities carry three implied decimals rather than two, so fractional
@@ -358,8 +356,7 @@ namespace IntegrationCore
             // section in the other two.
             for (int i = 0; i < 8; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 3, out index);
-                sectionQuantities.Add(temp);
+                sectionQuantities.Add(ConvertBcdToDecimal(detail, index, 6, 3, out index));
             }
 
             // Seven single amounts in this order, each 6 bytes with two decimals.
@@ -375,22 +372,19 @@ namespace IntegrationCore
             // the same currency.
             for (int i = 0; i < 6; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-                exchangePayments.Add(temp);
+                exchangePayments.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
             }
 
             // Currency names are 12 bytes here, which differs from the 6-byte exchange name length
             // used elsewhere.
             for (int i = 0; i < 6; i++)
             {
-                string temp = GetString(detail, index, 12, out index);
-                exchangeNames.Add(temp);
+                exchangeNames.Add(GetString(detail, index, 12, out index));
             }
 
             for (int i = 0; i < 6; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-                exchangeInCash.Add(temp);
+                exchangeInCash.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
             }
 
             voidItemTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
@@ -404,16 +398,14 @@ namespace IntegrationCore
             // Four cashier totals, one per cashier slot, in device order.
             for (int i = 0; i < 4; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-                cashierTotals.Add(temp);
+                cashierTotals.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
             }
 
             // Vat totals, rates and vat amounts are three parallel lists of eight; index i refers
             // to the same tax group in all three.
             for (int i = 0; i < 8; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-                vatTotals.Add(temp);
+                vatTotals.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
             }
 
             for (int i = 0; i < 8; i++)
@@ -428,8 +420,7 @@ namespace IntegrationCore
 
             for (int i = 0; i < 8; i++)
             {
-                decimal temp = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-                vats.Add(temp);
+                vats.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
             }
 
             // The last four amounts close the block; after them index points just past the Z

@@ -139,18 +139,18 @@ namespace IntegrationCore
             //Parse fiels before content
             if (parseError == FcrError.None) {
                 //Get response message id
-                MessageId = UtilGMP.ByteArrayToHex(response, index, 3);
+                MessageId = UtilGMP.ByteArrayToHex(response, index, GMPConstants.LEN_MSG_TAG);
                 //If it is not equal to sent command id than mark the response as error     
                 if (MessageId != expectedMsgId)
                     parseError = FcrError.UnexpectedMessageId;
                 else {
                     // The length field starts right after the 3-byte id. The declared content
                     // length is checked against len - 3 because it excludes those id bytes.
-                    index += 3;
+                    index += GMPConstants.LEN_MSG_TAG;
                     //Get response content len            
                     int msgLen = UtilGMP.GetLength(response, index, out index);
                     //If since message len is bigger than actual len of array, packed is damaged
-                    if (msgLen > (len - 3))
+                    if (msgLen > (len - GMPConstants.LEN_MSG_TAG))
                         parseError = FcrError.InvalidMessageLen;
                 }
             }
@@ -175,8 +175,8 @@ namespace IntegrationCore
                         //Sequence number
                         case TransactDataTag.TAG_SEQUENCE:
                             // 3 BCD bytes give up to 6 digits, so 12 34 56 reads as 123456.
-                            sequence = UtilGMP.ConvertBcdToInt(response, index, 3);
-                            index += 3;
+                            sequence = UtilGMP.ConvertBcdToInt(response, index, GMPConstants.LEN_SEQUENCE);
+                            index += GMPConstants.LEN_SEQUENCE;
                             break;
                         //Terminal date
                         case TransactDataTag.TAG_OP_DATE:
@@ -193,7 +193,7 @@ namespace IntegrationCore
                         //Response code of message
                         case TransactDataTag.TAG_RESP_CODE:
                             //Read response string and parse error type from response code
-                            ResponseCode = UtilGMP.DefaultEncoding.GetString(response, index, 2);
+                            ResponseCode = UtilGMP.DefaultEncoding.GetString(response, index, GMPConstants.LEN_RESP_CODE);
                             //When response code string is not "00", mark it as parsing error
                             if (ResponseCode != "00")
                                 parseError = (FcrError)Convert.ToInt32(ResponseCode);
@@ -201,7 +201,7 @@ namespace IntegrationCore
                             // any other value is cast to FcrError. A later tag cannot set
                             // parseError back to None, and a non-numeric code makes
                             // Convert.ToInt32 throw FormatException.
-                            index += 2;
+                            index += GMPConstants.LEN_RESP_CODE;
                             break;
                         // Tags the common parser does not know go to the command-specific handler
                         // together with objToFill. With no handler, the content is skipped by its
@@ -257,16 +257,16 @@ namespace IntegrationCore
                     }
                     else {
                         //Fiscal id is a chararray
-                        fiscalRef.FiscalId = UtilGMP.DefaultEncoding.GetString(data, offset, 11);
+                        fiscalRef.FiscalId = UtilGMP.DefaultEncoding.GetString(data, offset, CrLength.LEN_SERIAL);
                         // The block holds 11 + 2 + 3 = 16 bytes: an 11-character fiscal id, a
                         // 2-byte BCD Z number and a 3-byte BCD document number.
-                        offset += 11;
+                        offset += CrLength.LEN_SERIAL;
                         //Z no is a 2 byte bcd
-                        fiscalRef.LastZNo = UtilGMP.ConvertBcdToInt(data, offset, 2);
-                        offset += 2;
+                        fiscalRef.LastZNo = UtilGMP.ConvertBcdToInt(data, offset, CrLength.LEN_ZNO);
+                        offset += CrLength.LEN_ZNO;
                         //DocNo is a 3 byte bcd
-                        fiscalRef.LastDocNo = UtilGMP.ConvertBcdToInt(data, offset, 3);
-                        offset += 3;
+                        fiscalRef.LastDocNo = UtilGMP.ConvertBcdToInt(data, offset, CrLength.LEN_DOC_NO);
+                        offset += CrLength.LEN_DOC_NO;
                     }
                     break;
                 //Vatgroup version
@@ -314,12 +314,12 @@ namespace IntegrationCore
                     for (int bankIndex = 0; bankIndex < bankCount; bankIndex++)
                     {
                         //Convert bcd bank id to int id
-                        int id = UtilGMP.ConvertBcdToInt(data, offset, 2);
-                        offset += 2;
+                        int id = UtilGMP.ConvertBcdToInt(data, offset, CrLength.LEN_ACQUIRE_ID);
+                        offset += CrLength.LEN_ACQUIRE_ID;
                         
                         //Bank name is type of string with fixed length
-                        String name = UtilGMP.DefaultEncoding.GetString(data, offset, 24);
-                        offset += 24;
+                        String name = UtilGMP.DefaultEncoding.GetString(data, offset, CrLength.LEN_BANK_NAME);
+                        offset += CrLength.LEN_BANK_NAME;
 
                         //Add a new bank to list
                         BankInfo bankInfo = new BankInfo(id, name);
@@ -367,7 +367,7 @@ namespace IntegrationCore
             switch (tag) {
                 //Reference number of the bank transaction
                 case CrTag.TAG_BANK_REF_NO:
-                    bankResponse.ReferenceNr = UtilGMP.DefaultEncoding.GetString(data, offset, 12);
+                    bankResponse.ReferenceNr = UtilGMP.DefaultEncoding.GetString(data, offset, CrLength.LEN_BANK_ASC_REF_NO);
                     offset += tagLen;
                     break;
                 //Ignore all other field
@@ -459,14 +459,14 @@ namespace IntegrationCore
                         offset += tagLen;
                         break;
                     }
-                    resultDet.FiscalId = UtilGMP.DefaultEncoding.GetString(data, outIndex, 11);
-                    outIndex += 11;
+                    resultDet.FiscalId = UtilGMP.DefaultEncoding.GetString(data, outIndex, CrLength.LEN_SERIAL);
+                    outIndex += CrLength.LEN_SERIAL;
                     /*Parse z number*/
-                    int zNo = UtilGMP.ConvertBcdToInt(data, outIndex, 2);
-                    outIndex += 2;
+                    int zNo = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_ZNO);
+                    outIndex += CrLength.LEN_ZNO;
                     /*Parse doc number*/
-                    int docNo = UtilGMP.ConvertBcdToInt(data, outIndex, 3);
-                    outIndex += 3;
+                    int docNo = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_DOC_NO);
+                    outIndex += CrLength.LEN_DOC_NO;
                     // These values are set again from the receipt info below, so those later
                     // values are the ones that remain.
                     resultDet.SetZNo(zNo);
@@ -486,49 +486,49 @@ namespace IntegrationCore
                     }
 
                     /* Parse receipt info*/
-                    docNo = UtilGMP.ConvertBcdToInt(data, outIndex, 3);
-                    outIndex += 3;
-                    zNo = UtilGMP.ConvertBcdToInt(data, outIndex, 2);
-                    outIndex += 2;
-                    int eruNo = UtilGMP.ConvertBcdToInt(data, outIndex, 2);
-                    outIndex += 2;
+                    docNo = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_DOC_NO);
+                    outIndex += CrLength.LEN_DOC_NO;
+                    zNo = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_ZNO);
+                    outIndex += CrLength.LEN_ZNO;
+                    int eruNo = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_ERUNO);
+                    outIndex += CrLength.LEN_ERUNO;
                     resultDet.SetZNo(zNo);
                     resultDet.SetDocNo(docNo);
                     resultDet.SetEruNo(eruNo);
 
                     /*Parse sale totals*/
-                    resultDet.SaleAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
-                    resultDet.VatAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
-                    resultDet.CashPayment = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
-                    resultDet.CardTotalPayment = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
-                    resultDet.OtherPayTotal = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
-                    resultDet.WalletPayment = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
+                    resultDet.SaleAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
+                    resultDet.VatAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
+                    resultDet.CashPayment = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
+                    resultDet.CardTotalPayment = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
+                    resultDet.OtherPayTotal = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
+                    resultDet.WalletPayment = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
 
                     /*Parse exchange total*/
-                    int exchangeCode = UtilGMP.ConvertBcdToInt(data, outIndex, 2);
-                    outIndex += 2;
-                    decimal amountExchange = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
+                    int exchangeCode = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_EXCHANGE_CODE);
+                    outIndex += CrLength.LEN_EXCHANGE_CODE;
+                    decimal amountExchange = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
                     resultDet.ExchangeTotalPayInTL = new ExchangePayment(exchangeCode, amountExchange);
-                    resultDet.SubtotalDiscount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
+                    resultDet.SubtotalDiscount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
 
                     //Total discount decutible from bank dimension
-                    resultDet.BankTotalDiscount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
+                    resultDet.BankTotalDiscount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
                     //Total commission decutible from bank dimension
-                    resultDet.BankTotalCommission = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                    outIndex += 6;
+                    resultDet.BankTotalCommission = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                    outIndex += CrLength.LEN_AMOUNT;
 
                     //Parse info of bank transactions made on device
-                    int bankCount = UtilGMP.ConvertBcdToInt(data, outIndex, 1);
-                    outIndex += 1;
+                    int bankCount = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_CNT_BANK_PAYMENT);
+                    outIndex += CrLength.LEN_CNT_BANK_PAYMENT;
                     //Each bank transaction takes 30 bytes
                     if (!FitsInData(data, outIndex, bankCount, 30)) {
                         parseError = FcrError.InvalidBlockLen;
@@ -538,20 +538,20 @@ namespace IntegrationCore
                     for (int index = 0; index < bankCount; index++)
                     {
                         BankPayment payment = new BankPayment();
-                        payment.AcquirerId = UtilGMP.ConvertBcdToInt(data, outIndex, 2);
-                        outIndex += 2;
-                        payment.OperationType = UtilGMP.ConvertBcdToInt(data, outIndex, 1);
-                        outIndex += 1;
-                        payment.Installment = UtilGMP.ConvertBcdToInt(data, outIndex, 1);
-                        outIndex += 1;
-                        payment.PointsToUse = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                        outIndex += 6;
-                        payment.CurrencyCode = UtilGMP.ConvertBcdToInt(data, outIndex, 2);
-                        outIndex += 2;
-                        payment.Amount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                        outIndex += 6;
-                        payment.SetIssuerDiscount(UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2));
-                        outIndex += 6;
+                        payment.AcquirerId = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_ACQUIRE_ID);
+                        outIndex += CrLength.LEN_ACQUIRE_ID;
+                        payment.OperationType = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_BANK_OP_TYPE);
+                        outIndex += CrLength.LEN_BANK_OP_TYPE;
+                        payment.Installment = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_INSTALLMENT);
+                        outIndex += CrLength.LEN_INSTALLMENT;
+                        payment.PointsToUse = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                        outIndex += CrLength.LEN_AMOUNT;
+                        payment.CurrencyCode = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_EXCHANGE_CODE);
+                        outIndex += CrLength.LEN_EXCHANGE_CODE;
+                        payment.Amount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                        outIndex += CrLength.LEN_AMOUNT;
+                        payment.SetIssuerDiscount(UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2));
+                        outIndex += CrLength.LEN_AMOUNT;
                         //Read credit card no
                         String strCardNo = "";
                         // Each of the 6 card bytes becomes either a mask group, for a zero byte,
@@ -586,8 +586,8 @@ namespace IntegrationCore
                         break;
                     }
                     // outIndex still equals offset here, so the count is the first content byte.
-                    int exchangeCount = UtilGMP.ConvertBcdToInt(data, outIndex, 1);
-                    outIndex += 1;
+                    int exchangeCount = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_CNT_EXCHANGE);
+                    outIndex += CrLength.LEN_CNT_EXCHANGE;
                     //Each exchange payment takes 7 bytes
                     if (!FitsInData(data, outIndex, exchangeCount, 7)) {
                         parseError = FcrError.InvalidBlockLen;
@@ -597,11 +597,11 @@ namespace IntegrationCore
                     for (int index = 0; index < exchangeCount; index++)
                     {
                         //Exchange id
-                        int id = UtilGMP.ConvertBcdToInt(data, outIndex, 1);
-                        outIndex += 1;
+                        int id = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_EXCHANGE_INDEX);
+                        outIndex += CrLength.LEN_EXCHANGE_INDEX;
                         //Exchange amount
-                        decimal exAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                        outIndex += 6;
+                        decimal exAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                        outIndex += CrLength.LEN_AMOUNT;
 
                         //Encapsule it
                         ExchangePayment payment = new ExchangePayment(id, exAmount);
@@ -628,11 +628,11 @@ namespace IntegrationCore
                     for (int index = 0; index < otherCount; index++)
                     {
                         //Other payment id
-                        int id = UtilGMP.ConvertBcdToInt(data, outIndex, 1);
-                        outIndex += 1;
+                        int id = UtilGMP.ConvertBcdToInt(data, outIndex, CrLength.LEN_OTHERPAY_ID);
+                        outIndex += CrLength.LEN_OTHERPAY_ID;
                         //Other payment amount
-                        decimal otherAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, 6, 2);
-                        outIndex += 6;
+                        decimal otherAmount = UtilGMP.ConvertBcdToDecimal(data, outIndex, CrLength.LEN_AMOUNT, 2);
+                        outIndex += CrLength.LEN_AMOUNT;
 
                         //Encapsule it
                         OtherPayment payment = new OtherPayment(id, otherAmount);
@@ -782,7 +782,7 @@ namespace IntegrationCore
                             section.VatGroup = rawId % 10;
 
                             //Field length of name of section is 11 or 6
-                            int nameLen = 11;
+                            int nameLen = CrLength.LEN_SECTIONNAME_PRG;
                             //If the byte after 11 bytes is greater than 0, name len is 6
                             if (data[cur + nameLen] > 0)
                                 nameLen = 6;
@@ -796,8 +796,8 @@ namespace IntegrationCore
                             section.Name = UtilGMP.DefaultEncoding.GetString(nameByte).Trim('\0');
 
                             //Get bcd section price and put it into decimal section.Price
-                            section.Price = UtilGMP.ConvertBcdToDecimal(data, cur, 6, 2);
-                            cur += 6;
+                            section.Price = UtilGMP.ConvertBcdToDecimal(data, cur, CrLength.LEN_AMOUNT, 2);
+                            cur += CrLength.LEN_AMOUNT;
                             //Encapsule the found section and put it into response
                             dataSetting.Sections.Add(section);
                         }
@@ -821,23 +821,23 @@ namespace IntegrationCore
                             CrProduct product = new CrProduct();
                             // 7 BCD bytes give up to 14 digits. ToString drops leading zeros, so
                             // 00 00 00 01 23 45 67 becomes "1234567".
-                            product.Barcode = (UtilGMP.ConvertBcdToLong(data, cur, 7)).ToString();
-                            cur += 7;
-                            product.PluNo = UtilGMP.ConvertBcdToInt(data, cur, 3);
-                            cur += 3;
-                            product.Section = UtilGMP.ConvertBcdToInt(data, cur, 1);
-                            cur += 1;
-                            product.SubCategory = UtilGMP.ConvertBcdToInt(data, cur, 2);
-                            cur += 2;
+                            product.Barcode = (UtilGMP.ConvertBcdToLong(data, cur, CrLength.LEN_BCD_BARCODE)).ToString();
+                            cur += CrLength.LEN_BCD_BARCODE;
+                            product.PluNo = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_PLU_NO);
+                            cur += CrLength.LEN_PLU_NO;
+                            product.Section = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_SEC_NO);
+                            cur += CrLength.LEN_SEC_NO;
+                            product.SubCategory = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_SUB_CATEGORY);
+                            cur += CrLength.LEN_SUB_CATEGORY;
                             // Stock is 4 BCD bytes with 3 implied decimals, so 00 01 25 00 reads
                             // as 12.500.
-                            product.Stock = UtilGMP.ConvertBcdToDecimal(data, cur, 4, 3);
-                            cur += 4;
+                            product.Stock = UtilGMP.ConvertBcdToDecimal(data, cur, CrLength.LEN_STOCK, 3);
+                            cur += CrLength.LEN_STOCK;
 
                             //Field length of name, 11 when it is not given
                             int nameLen = UtilGMP.ConvertBcdToInt(data, cur, 1);
                             // A length byte below 2 falls back to 11-byte names.
-                            if (nameLen < 2/*Type and length*/) nameLen = 11;
+                            if (nameLen < 2/*Type and length*/) nameLen = CrLength.LEN_PLUNAME_PRG;
                             //Advance read index 1 byte because name field contain type and length
                             cur++;
                             //Get raw bytes
@@ -848,8 +848,8 @@ namespace IntegrationCore
                             product.ProductName = UtilGMP.DefaultEncoding.GetString(nameByte).Trim('\0');
 
                             //Get bcd product price and put it into product.Price
-                            product.Price = UtilGMP.ConvertBcdToDecimal(data, cur, 6, 2);
-                            cur += 6;
+                            product.Price = UtilGMP.ConvertBcdToDecimal(data, cur, CrLength.LEN_AMOUNT, 2);
+                            cur += CrLength.LEN_AMOUNT;
                             //Encapsule the found section and put it into response
                             dataSetting.Products.Add(product);
                         }
@@ -872,11 +872,11 @@ namespace IntegrationCore
                         {
                             CrVatGroup vatGroup = new CrVatGroup();
                             //Vatgroup number
-                            vatGroup.No = UtilGMP.ConvertBcdToInt(data, cur, 1);
-                            cur += 1;
+                            vatGroup.No = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_VATGRP_NO);
+                            cur += CrLength.LEN_VATGRP_NO;
                             //VatGroup rate must be divided by 100 to get real rate
-                            vatGroup.VatRate = UtilGMP.ConvertBcdToInt(data, cur, 2) / 100;
-                            cur += 2;
+                            vatGroup.VatRate = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_VATRATE) / 100;
+                            cur += CrLength.LEN_VATRATE;
                             //Encapsule the found section and put it into response
                             dataSetting.VatGroups.Add(vatGroup);
                         }
@@ -899,11 +899,11 @@ namespace IntegrationCore
                         {
                             CrReceiptHeader crHeader = new CrReceiptHeader();
                             //Receipt header line no
-                            crHeader.LineNo = UtilGMP.ConvertBcdToInt(data, cur, 1);
-                            cur += 1;
+                            crHeader.LineNo = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_RCPT_HEAD_NO);
+                            cur += CrLength.LEN_RCPT_HEAD_NO;
                             //Get raw bytes
-                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, 24);
-                            cur += 24;
+                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, CrLength.LEN_RCPT_HEAD_TEXT);
+                            cur += CrLength.LEN_RCPT_HEAD_TEXT;
                             crHeader.LineText = UtilGMP.DefaultEncoding.GetString(nameByte).Trim('\0');
                             //Encapsule the found section and put it into response
                             dataSetting.ReceipHeaders.Add(crHeader);
@@ -929,15 +929,15 @@ namespace IntegrationCore
                         {
                             CrCashier crCashier = new CrCashier();
                             //Cashier id
-                            crCashier.Id = UtilGMP.ConvertBcdToInt(data, cur, 2);
-                            cur += 2;
+                            crCashier.Id = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_CASHIER_NO);
+                            cur += CrLength.LEN_CASHIER_NO;
                             //Cashier name
-                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, 16);
-                            cur += 16;
+                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, CrLength.LEN_CASHIER_NAME);
+                            cur += CrLength.LEN_CASHIER_NAME;
                             crCashier.Name = UtilGMP.DefaultEncoding.GetString(nameByte).Trim('\0');
                             //Cashier password
-                            byte[] passByte = UtilGMP.GetBytesFromOffset(data, cur, 10);
-                            cur += 10;
+                            byte[] passByte = UtilGMP.GetBytesFromOffset(data, cur, CrLength.LEN_CASHIER_PWD);
+                            cur += CrLength.LEN_CASHIER_PWD;
                             // One cashier record spans 2 + 16 + 10 = 28 bytes.
                             crCashier.Password = UtilGMP.DefaultEncoding.GetString(passByte).Trim('\0');
                             //Encapsule the found cashier and put it into response
@@ -962,15 +962,15 @@ namespace IntegrationCore
                         {
                             CrExchange crExchange = new CrExchange();
                             //Exchange id is bcd
-                            crExchange.Id = UtilGMP.ConvertBcdToInt(data, cur, 1);
-                            cur += 1;
+                            crExchange.Id = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_EXCHANGE_NO);
+                            cur += CrLength.LEN_EXCHANGE_NO;
                             //Exchange name
-                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, 6);
-                            cur += 6;
+                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, CrLength.LEN_EXCHANGE_NAME);
+                            cur += CrLength.LEN_EXCHANGE_NAME;
                             crExchange.Name = UtilGMP.DefaultEncoding.GetString(nameByte).Trim('\0');
                             //Exchange rate is a four digit implicit decimal bcd
-                            crExchange.Rate = UtilGMP.ConvertBcdToDecimal(data, cur, 6, 4);
-                            cur += 6;
+                            crExchange.Rate = UtilGMP.ConvertBcdToDecimal(data, cur, CrLength.LEN_EXCHANGE_RATE, 4);
+                            cur += CrLength.LEN_EXCHANGE_RATE;
                             //Encapsule the found exchange and put it into response
                             dataSetting.Exchanges.Add(crExchange);
                         }
@@ -993,12 +993,12 @@ namespace IntegrationCore
                         {
                             CrOtherPayType payType = new CrOtherPayType();
                             //Other payment id is bcd
-                            payType.Id = UtilGMP.ConvertBcdToInt(data, cur, 1);
-                            cur += 1;
+                            payType.Id = UtilGMP.ConvertBcdToInt(data, cur, CrLength.LEN_OTHERPAY_ID);
+                            cur += CrLength.LEN_OTHERPAY_ID;
                             //Other type payment name
-                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, 15);
+                            byte[] nameByte = UtilGMP.GetBytesFromOffset(data, cur, CrLength.LEN_OTHERPAY_NAME);
                             // One payment type record spans 1 + 15 = 16 bytes.
-                            cur += 15;
+                            cur += CrLength.LEN_OTHERPAY_NAME;
                             payType.Name = UtilGMP.DefaultEncoding.GetString(nameByte).Trim('\0');
                             //Encapsule the found other payment and put it into response
                             dataSetting.OtherPayTypes.Add(payType);

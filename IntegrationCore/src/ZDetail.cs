@@ -319,9 +319,9 @@ namespace IntegrationCore
             zDate = zDate.AddMinutes(ConvertBcdToInt(detail, index, 1, out index));
             // Each counter below is a BCD integer of 3 bytes, so it holds at most six decimal
             // digits.
-            receiptNo = ConvertBcdToInt(detail, index, 3, out index);
-            zNo = ConvertBcdToInt(detail, index, 2, out index);
-            eruNo = ConvertBcdToInt(detail, index, 2, out index);
+            receiptNo = ConvertBcdToInt(detail, index, CrLength.LEN_DOC_NO, out index);
+            zNo = ConvertBcdToInt(detail, index, CrLength.LEN_ZNO, out index);
+            eruNo = ConvertBcdToInt(detail, index, CrLength.LEN_ERUNO, out index);
 
             // Twelve entry counters follow in a fixed order, each 3 bytes wide, 36 bytes in all.
             surchargeEntry = ConvertBcdToInt(detail, index, 3, out index);
@@ -341,7 +341,7 @@ namespace IntegrationCore
             // bytes.
             for (int i = 0; i < 8; i++)
             {
-                sectionTotals.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
+                sectionTotals.Add(ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index));
             }
 
             // Eight section names of 24 bytes each, decoded with the default encoding and kept
@@ -360,19 +360,19 @@ namespace IntegrationCore
             }
 
             // Seven single amounts in this order, each 6 bytes with two decimals.
-            surchargeTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            discountTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            allSaleAmount = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            cashPayment = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            creditPayment = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            creditCardPayment = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            cashInDrawer = ConvertBcdToDecimal(detail, index, 6, 2, out index);
+            surchargeTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            discountTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            allSaleAmount = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            cashPayment = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            creditPayment = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            creditCardPayment = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            cashInDrawer = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
 
             // Six currency slots; the payments, names and in-cash amounts share the same index for
             // the same currency.
             for (int i = 0; i < 6; i++)
             {
-                exchangePayments.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
+                exchangePayments.Add(ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index));
             }
 
             // Currency names are 12 bytes here, which differs from the 6-byte exchange name length
@@ -384,13 +384,13 @@ namespace IntegrationCore
 
             for (int i = 0; i < 6; i++)
             {
-                exchangeInCash.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
+                exchangeInCash.Add(ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index));
             }
 
-            voidItemTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            voidSaleRcptTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            correctTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            invoiceTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
+            voidItemTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            voidSaleRcptTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            correctTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            invoiceTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
             // The service counter is read as a 6-byte BCD integer, twelve digits wide, into an
             // int.
             serviceIntCnt = ConvertBcdToInt(detail, index, 6, out index);
@@ -398,14 +398,14 @@ namespace IntegrationCore
             // Four cashier totals, one per cashier slot, in device order.
             for (int i = 0; i < 4; i++)
             {
-                cashierTotals.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
+                cashierTotals.Add(ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index));
             }
 
             // Vat totals, rates and vat amounts are three parallel lists of eight; index i refers
             // to the same tax group in all three.
             for (int i = 0; i < 8; i++)
             {
-                vatTotals.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
+                vatTotals.Add(ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index));
             }
 
             for (int i = 0; i < 8; i++)
@@ -413,22 +413,22 @@ namespace IntegrationCore
                 // The rate comes as a 2-byte BCD value with two implied decimals and is reduced to
                 // whole percent by integer division, so any fraction is dropped: 1800 becomes 18
                 // and 850 becomes 8.
-                int temp = ConvertBcdToInt(detail, index, 2, out index);
+                int temp = ConvertBcdToInt(detail, index, CrLength.LEN_VATRATE, out index);
                 temp = temp / 100;
                 vatRates.Add(temp);
             }
 
             for (int i = 0; i < 8; i++)
             {
-                vats.Add(ConvertBcdToDecimal(detail, index, 6, 2, out index));
+                vats.Add(ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index));
             }
 
             // The last four amounts close the block; after them index points just past the Z
             // detail data.
-            dailyTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            dailyVat = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            grossTotal = ConvertBcdToDecimal(detail, index, 6, 2, out index);
-            grossVat = ConvertBcdToDecimal(detail, index, 6, 2, out index);
+            dailyTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            dailyVat = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            grossTotal = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
+            grossVat = ConvertBcdToDecimal(detail, index, CrLength.LEN_AMOUNT, 2, out index);
         }
 
         /// <summary>

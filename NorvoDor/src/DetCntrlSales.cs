@@ -2049,12 +2049,12 @@ namespace NorvoDor
             List<Settings.Exchange> exchanges = Settings.SetApi.Instance().GetAllExchanges();
             if (exchanges.Count > 0)
             {
-                List<string> products = new List<string>();
+                List<string> exchangeNames = new List<string>();
                 for (int i = 0; i < exchanges.Count; ++i)
                 {
-                    products.Add(exchanges[i].Name);
+                    exchangeNames.Add(exchanges[i].Name);
                 }
-                il.SetCustoms("Döviz Seçiniz", products);
+                il.SetCustoms("Döviz Seçiniz", exchangeNames);
                 if (il.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     int exchangeId = il.GetValue();
@@ -2096,12 +2096,12 @@ namespace NorvoDor
             List<Settings.OtherPayType> others = Settings.SetApi.Instance().GetAllOtherPayments();
             if (others.Count > 0)
             {
-                List<string> products = new List<string>();
+                List<string> payTypeNames = new List<string>();
                 for (int i = 0; i < others.Count; ++i)
                 {
-                    products.Add(others[i].Name);
+                    payTypeNames.Add(others[i].Name);
                 }
-                il.SetCustoms("Ödeme Seçiniz", products);
+                il.SetCustoms("Ödeme Seçiniz", payTypeNames);
                 if (il.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     int payTypeId = il.GetValue();

@@ -1631,7 +1631,7 @@ namespace NorvoDor
                 case Keys.NumPad8:
                 case Keys.NumPad9:
                     //Burasi numpadden Numeric sayininin keyCode'u geliyor sonuc 0-9 arasi olmali
-                    val = (int)keyValue - 96;
+                    val = keyValue - 96;
                     break;
                 case Keys.D0:
                 case Keys.D1:
@@ -1644,7 +1644,7 @@ namespace NorvoDor
                 case Keys.D8:
                 case Keys.D9:
                     //Burasi Keyboardan Numeric sayi geliyor sonuc 0-9 arasi olmali
-                    val = (int)keyValue - 48;
+                    val = keyValue - 48;
                     break;
                 case Keys.Decimal:
                     break;

@@ -154,8 +154,7 @@ namespace NorvoDor
                 // colour, offset by 4 px to cover the control's edge.
                 if (e.Index == 0)
                 {
-                    Rectangle tempRect1 = tabRef.Bounds;
-                    Rectangle tempRect = new Rectangle(tempRect1.X - 4, tabRef.Bounds.Y - 4, tabRef.Bounds.Width, tabRef.Bounds.Height - 2);
+                    Rectangle tempRect = new Rectangle(tabRef.Bounds.X - 4, tabRef.Bounds.Y - 4, tabRef.Bounds.Width, tabRef.Bounds.Height - 2);
                     using (SolidBrush fillBrush = new SolidBrush(Color.RosyBrown))
                         e.Graphics.FillRectangle(fillBrush, tempRect);
                 }
@@ -170,8 +169,7 @@ namespace NorvoDor
                     colorselectd = Color.FromArgb(255, 10, 20, 100);
                 }
 
-                Rectangle tempRect2 = e.Bounds;
-                Rectangle rect = new Rectangle(tempRect2.X, e.Bounds.Y, e.Bounds.Width + 3, e.Bounds.Height + 2);
+                Rectangle rect = new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width + 3, e.Bounds.Height + 2);
                 using (LinearGradientBrush brushLGHeadText = new LinearGradientBrush(rect, color1, colorselectd, 60, true))
                 {
                     e.Graphics.FillRectangle(brushLGHeadText, rect);

@@ -2166,9 +2166,8 @@ namespace NorvoDor
         {
             if (Decimal.TryParse(txtInput.Text, out userValue))
             {
-                decimal adivalue = Math.Round(userValue, 2);
                 AdjustmentType adType = AdjustmentType.DiscountByAmount;
-                decimal amount = adivalue;
+                decimal amount = Math.Round(userValue, 2);
                 string label = "AT İNDİRİM";
                 if (!txtInput.Text.Contains(','))
                 {
@@ -2197,9 +2196,8 @@ namespace NorvoDor
         {
             if (Decimal.TryParse(txtInput.Text, out userValue))
             {
-                decimal adivalue = Math.Round(userValue, 2);
                 AdjustmentType adType = AdjustmentType.SurchargeByAmount;
-                decimal amount = adivalue;
+                decimal amount = Math.Round(userValue, 2);
                 string label = "AT ARTTIRIM";
                 if (!txtInput.Text.Contains(','))
                 {

@@ -286,7 +286,7 @@ namespace NorvoDor
             pButton.Location = new Point(locX, locY);
             pButton.BackColor = Color.LightBlue;
             pButton.Name = "btnPlu" + (index + 1);
-            pButton.Size = new Size(90, 60);
+            pButton.Size = new Size(WIDTH_PLU, HEIGHT_PLU);
             pButton.UseVisualStyleBackColor = false;
             return pButton;
         }

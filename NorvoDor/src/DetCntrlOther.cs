@@ -411,8 +411,8 @@ namespace NorvoDor
                 if (passwInput.ShowDialog() == DialogResult.OK)
                 {
                     string passw = passwInput.GetValue();
-                    int regidInt = (int)nmInput.GetValue();
-                    CoreApi.GetInstance().LogIn(regidInt, passw);
+                    int cashierCode = (int)nmInput.GetValue();
+                    CoreApi.GetInstance().LogIn(cashierCode, passw);
                 }
                 passwInput.Dispose();
             }

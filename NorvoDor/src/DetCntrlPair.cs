@@ -150,13 +150,13 @@ namespace NorvoDor
             if (inputText.ShowDialog() == DialogResult.OK)
             {
                 string fcrIP = inputText.GetValue();
-                InputNumeric inputKassaNo = new InputNumeric();
+                InputNumeric inputPort = new InputNumeric();
                 // The port is limited to 1001–65535 with no decimals, so the cast to int below
                 // loses nothing.
-                inputKassaNo.SetCustoms("Haberleşme Portu", (decimal)1001, (decimal)65535, 0);
-                if (inputKassaNo.ShowDialog() == DialogResult.OK)
+                inputPort.SetCustoms("Haberleşme Portu", (decimal)1001, (decimal)65535, 0);
+                if (inputPort.ShowDialog() == DialogResult.OK)
                 {
-                    int fcrPort = (int)inputKassaNo.GetValue();
+                    int fcrPort = (int)inputPort.GetValue();
                     quickStart.Pair(fcrIP, fcrPort);
                 }
             }

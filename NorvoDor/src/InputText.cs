@@ -16,12 +16,12 @@ namespace NorvoDor
     /// Masking can be turned on but a false call never clears an earlier mask. Zero MaxLength means
     /// no limit.
     /// </summary>
-    public void SetCustoms(string definition, int maxVal, bool passChar)
+    public void SetCustoms(string definition, int maxLength, bool passChar)
     {
       lblDefinition.Text = definition;
       if (passChar)
         txtInput.PasswordChar = '*';
-      txtInput.MaxLength = maxVal;
+      txtInput.MaxLength = maxLength;
     }
 
     public string GetValue()

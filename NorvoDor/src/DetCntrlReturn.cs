@@ -108,13 +108,13 @@ namespace NorvoDor
                     borderColor = Color.FromArgb(255, 10, 20, 100);
                 }
                 Rectangle tabRect = e.Bounds;
-                Rectangle rect1 = new Rectangle(tabRect.X, e.Bounds.Y, e.Bounds.Width + 3, e.Bounds.Height + 2);
+                Rectangle headerRect = new Rectangle(tabRect.X, e.Bounds.Y, e.Bounds.Width + 3, e.Bounds.Height + 2);
 
-                using (LinearGradientBrush mainBrush = new LinearGradientBrush(rect1, mainColor, borderColor, 60, true))
-                    e.Graphics.FillRectangle(mainBrush, rect1);
+                using (LinearGradientBrush mainBrush = new LinearGradientBrush(headerRect, mainColor, borderColor, 60, true))
+                    e.Graphics.FillRectangle(mainBrush, headerRect);
                 // Header text is drawn with the control's font in the system highlight-text colour
                 // over the gradient.
-                e.Graphics.DrawString(tabReturn.TabPages[e.Index].Text, this.Font, SystemBrushes.HighlightText, rect1);
+                e.Graphics.DrawString(tabReturn.TabPages[e.Index].Text, this.Font, SystemBrushes.HighlightText, headerRect);
             }
             catch
             {

@@ -477,8 +477,7 @@ namespace NorvoDor
             {
                 // The Z number range matches the Z detail prompt, including -1.
                 int zNo                         = (int)nInput.GetValue();
-                string strResult                = CoreApi.GetInstance().GetTranFile(zNo);
-                rtbResult.Text                  = strResult;
+                rtbResult.Text                  = CoreApi.GetInstance().GetTranFile(zNo);
             }
             nInput.Dispose();
         }

@@ -153,7 +153,7 @@ namespace NorvoDor
                 InputNumeric inputPort = new InputNumeric();
                 // The port is limited to 1001–65535 with no decimals, so the cast to int below
                 // loses nothing.
-                inputPort.SetCustoms("Haberleşme Portu", (decimal)1001, (decimal)65535, 0);
+                inputPort.SetCustoms("Haberleşme Portu", 1001, 65535, 0);
                 if (inputPort.ShowDialog() == DialogResult.OK)
                 {
                     int fcrPort = (int)inputPort.GetValue();
@@ -185,7 +185,7 @@ namespace NorvoDor
                 return;
             SelectIndexToChngBgClr(SelecetedFunction.startTrySale, SelecetedFunction.endTrySale);
             InputNumeric inputRefNo = new InputNumeric();
-            inputRefNo.SetCustoms("Satış Referans No", (decimal)1, (decimal)65535, 0);
+            inputRefNo.SetCustoms("Satış Referans No", 1, 65535, 0);
             if (inputRefNo.ShowDialog() == DialogResult.OK)
             {
                 int refNo = (int)inputRefNo.GetValue();
@@ -260,7 +260,7 @@ namespace NorvoDor
                 return;
             SelectIndexToChngBgClr(SelecetedFunction.startGetSaleResult, SelecetedFunction.endGetSaleResult);
             InputNumeric inputRefNo = new InputNumeric();
-            inputRefNo.SetCustoms("Satış Referans No", (decimal)1, (decimal)65535, 0);
+            inputRefNo.SetCustoms("Satış Referans No", 1, 65535, 0);
             if (inputRefNo.ShowDialog() == DialogResult.OK)
             {
                 int refNo = (int)inputRefNo.GetValue();
@@ -275,7 +275,7 @@ namespace NorvoDor
                 return;
             SelectIndexToChngBgClr(SelecetedFunction.startTryClearBasket, SelecetedFunction.endTryClearBasket);
             InputNumeric inputRefNo= new InputNumeric();
-            inputRefNo.SetCustoms("Referans No", (decimal)1, (decimal)65535, 0);
+            inputRefNo.SetCustoms("Referans No", 1, 65535, 0);
             if (inputRefNo.ShowDialog() == DialogResult.OK)
             {
                 int refNo = (int)inputRefNo.GetValue();
@@ -292,7 +292,7 @@ namespace NorvoDor
             if (!createInstanceBefore(quickStart))
                 return;
             InputNumeric inputRefNo = new InputNumeric();
-            inputRefNo.SetCustoms("Satış Referans No", (decimal)1, (decimal)65535, 0);
+            inputRefNo.SetCustoms("Satış Referans No", 1, 65535, 0);
             if (inputRefNo.ShowDialog() == DialogResult.OK)
             {
                 SelectIndexToChngBgClr(SelecetedFunction.startTryInvoiceSale, SelecetedFunction.endTryInvoiceSale);
@@ -325,7 +325,7 @@ namespace NorvoDor
             InputNumeric inputCashier = new InputNumeric();
 
             // Cashier numbers run from 1 to 128.
-            inputCashier.SetCustoms("Kasiyer No", (decimal)1, (decimal)128, 0);
+            inputCashier.SetCustoms("Kasiyer No", 1, 128, 0);
             SelectIndexToChngBgClr(SelecetedFunction.startLogin, SelecetedFunction.endLogin);
             // The password dialog appears only after a cashier number is confirmed. Both values
             // reach Login only if both dialogs return OK.
@@ -391,7 +391,7 @@ namespace NorvoDor
             SelectIndexToChngBgClr(SelecetedFunction.startTranFile, SelecetedFunction.endTranFile);
             InputNumeric inputReportNo = new InputNumeric();
             // Z numbers from 1 to 4000 are accepted.
-            inputReportNo.SetCustoms("Z No", (decimal)1, (decimal)4000, 0);
+            inputReportNo.SetCustoms("Z No", 1, 4000, 0);
             if (inputReportNo.ShowDialog() == DialogResult.OK)
             {
                 int reportNo = (int)inputReportNo.GetValue();

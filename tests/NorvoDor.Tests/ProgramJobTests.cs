@@ -126,7 +126,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J1_StartOpensTheMainWindowWithFivePanelsAndSalesShowing()
+        public void StartOpensTheMainWindowWithFivePanelsAndSalesShowing()
         {
             CoreApi before = CoreApi.GetInstance();
             MainForm form = new MainForm();
@@ -155,7 +155,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J2_PairingDialogOpensWithTheLastPairing()
+        public void PairingDialogOpensWithTheLastPairing()
         {
             using (InputService dialog = new InputService())
             {
@@ -185,7 +185,7 @@ namespace NorvoDor.Tests
 
         /// <summary>Pairing goes no further when the core can't be created from the vendor identity.</summary>
         [Fact]
-        public void J2_PairingStopsWhenTheCoreCannotBeCreated()
+        public void PairingStopsWhenTheCoreCannotBeCreated()
         {
             using (InputService dialog = new InputService())
             {
@@ -200,7 +200,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J3_SubtotalSurchargeClearsTheTypedNumber()
+        public void SubtotalSurchargeClearsTheTypedNumber()
         {
             DetCntrlSales panel = SalesPanel(10m);
             using (Host(panel))
@@ -216,7 +216,7 @@ namespace NorvoDor.Tests
 
         /// <summary>Discount and surcharge on an empty basket do nothing.</summary>
         [Fact]
-        public void J3_AdjustmentOnAnEmptyBasketIsIgnored()
+        public void AdjustmentOnAnEmptyBasketIsIgnored()
         {
             DetCntrlSales panel = SalesPanel(10m);
             using (Host(panel))
@@ -249,7 +249,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J5_EmptyBasketCancelsTheReceiptOnTheRegister()
+        public void EmptyBasketCancelsTheReceiptOnTheRegister()
         {
             DetCntrlSales panel = SalesPanel(3m);
             using (Host(panel))
@@ -265,7 +265,7 @@ namespace NorvoDor.Tests
 
         /// <summary>Emptying a basket in payment before pairing frees it for the next sale.</summary>
         [Fact]
-        public void J5_EmptyBasketWithNoPairingFreesTheBasket()
+        public void EmptyBasketWithNoPairingFreesTheBasket()
         {
             string serialFile = AppDomain.CurrentDomain.BaseDirectory + "last_serial.dat";
             byte[] serial = Snapshot(serialFile);
@@ -290,7 +290,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J6_ReturnReceiptReachesTheRegister()
+        public void ReturnReceiptReachesTheRegister()
         {
             DetCntrlReturn panel = new DetCntrlReturn();
             using (Host(panel))
@@ -312,7 +312,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J7_BankVoidAndRefundFromTheReturnPanelReachTheRegister()
+        public void BankVoidAndRefundFromTheReturnPanelReachTheRegister()
         {
             DetCntrlReturn panel = new DetCntrlReturn();
             using (Host(panel))
@@ -331,7 +331,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J8_KasayaGonderKeepsGeneratedProductsHeadersAndOtherSettingsInTheStore()
+        public void KasayaGonderKeepsGeneratedProductsHeadersAndOtherSettingsInTheStore()
         {
             int version = Settings.SetApi.Instance().GetProductVersion();
             DetCntrlProgram panel = new DetCntrlProgram();
@@ -355,7 +355,7 @@ namespace NorvoDor.Tests
 
         /// <summary>A section typed into the grid's new row, Tab by Tab and Enter, as a user would.</summary>
         [Fact]
-        public void J10_ASectionTypedIntoTheNewRowIsStoredAndSent()
+        public void ASectionTypedIntoTheNewRowIsStoredAndSent()
         {
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
@@ -376,7 +376,7 @@ namespace NorvoDor.Tests
 
         /// <summary>A cashier typed into the new row of a grid that already holds cashiers.</summary>
         [Fact]
-        public void J10_ACashierTypedBelowStoredCashiersIsStoredAndSent()
+        public void ACashierTypedBelowStoredCashiersIsStoredAndSent()
         {
             Settings.SetApi.Instance().SaveAllCashiers(new List<Settings.Cashier> {
                 new Settings.Cashier(1, "AYSE", "1234"), new Settings.Cashier(2, "MEHMET", "5678") });
@@ -396,7 +396,7 @@ namespace NorvoDor.Tests
 
         /// <summary>A product typed into the empty product grid's new row goes out as the product file.</summary>
         [Fact]
-        public void J10_AProductTypedIntoTheNewRowIsSentAsTheProductFile()
+        public void AProductTypedIntoTheNewRowIsSentAsTheProductFile()
         {
             Settings.SetApi.Instance().SaveAllProducts(new List<Settings.Product>(), 1);
             DetCntrlProgram panel = new DetCntrlProgram();
@@ -411,7 +411,7 @@ namespace NorvoDor.Tests
 
         /// <summary>Every generated product shows, and entering the grid's new row adds none.</summary>
         [Fact]
-        public void J10_GeneratedProductsAllShowAndAreSentAfterTheNewRowIsEntered()
+        public void GeneratedProductsAllShowAndAreSentAfterTheNewRowIsEntered()
         {
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
@@ -433,7 +433,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J10_SettingsAndTheBulkProductFileReachTheRegister()
+        public void SettingsAndTheBulkProductFileReachTheRegister()
         {
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
@@ -458,7 +458,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J12_KasadanSilDeletesTheTickedGroupsOnTheRegister()
+        public void KasadanSilDeletesTheTickedGroupsOnTheRegister()
         {
             DetCntrlProgram panel = new DetCntrlProgram();
             using (Host(panel))
@@ -476,7 +476,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J13_XReportZReportAndFiscalReferenceFromOtherOperations()
+        public void XReportZReportAndFiscalReferenceFromOtherOperations()
         {
             DetCntrlOther panel = new DetCntrlOther();
             using (Host(panel))
@@ -497,7 +497,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J14_CashierLogOutEndsTheSession()
+        public void CashierLogOutEndsTheSession()
         {
             SettingData cashiers = new SettingData();
             cashiers.Cashiers.Add(new CrCashier { Id = 7, Name = "KASIYER 7", Password = "1234" });
@@ -513,7 +513,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J15_KeyLockDrawerAndOldRegisterModeFromOtherOperations()
+        public void KeyLockDrawerAndOldRegisterModeFromOtherOperations()
         {
             DetCntrlOther panel = new DetCntrlOther();
             using (Host(panel))
@@ -542,7 +542,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J16_QuickStartEmptyBasketCancelsTheReceipt()
+        public void QuickStartEmptyBasketCancelsTheReceipt()
         {
             DetCntrlPair panel = new DetCntrlPair();
             try
@@ -578,7 +578,7 @@ namespace NorvoDor.Tests
         /// QuickStart exists, shows the core's debug text in a modal InputConfirm.
         /// </summary>
         [Fact]
-        public void J16_QuickStartBeginCreatesItsCoreAndHighlightsItsSample()
+        public void QuickStartBeginCreatesItsCoreAndHighlightsItsSample()
         {
             CoreApi before = CoreApi.GetInstance();
             DetCntrlPair panel = new DetCntrlPair();

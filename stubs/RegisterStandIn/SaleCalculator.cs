@@ -130,8 +130,7 @@ namespace RegisterStandIn
                 if (price <= 0) throw new SaleException("28");
                 decimal qty = it.Quantity == 0 ? 1 : it.Quantity;
                 decimal line = Round(qty * price);
-                string text = string.Format("  {0,-20} {1} x {2} = {3}", name.Length > 0 ? name : "KISIM " + section, Fmt(qty, 3), Fmt(price), Fmt(line));
-                r.Lines.Add(text);
+                r.Lines.Add(string.Format("  {0,-20} {1} x {2} = {3}", name.Length > 0 ? name : "KISIM " + section, Fmt(qty, 3), Fmt(price), Fmt(line)));
                 if (it.AdjType >= 0 && it.AdjValue > 0)
                 {
                     decimal adj = it.AdjType >= 2 ? Round(line * it.AdjValue / 100) : it.AdjValue;

@@ -1092,7 +1092,6 @@ namespace IntegrationCore
             List<byte> listMessage = new List<byte>();
 
             // Unlike KeyLock, this payload is the fixed pair 0x00 0x00.
-
             listMessage.Add(0x00);
             listMessage.Add(0x00);
 

@@ -448,7 +448,7 @@ namespace IntegrationCore
                 case CrTag.TAG_SALE_BLOCK:
                 // Both tags share the leading layout. Fields that only the large form has are
                 // skipped by advancing offset by tagLen at the end.
-                case 14671918:
+                case 0xDFE02E:
 
                     //Fiscal reference that is generated for sale. A device uses this block of information to print on customer's invoice
                     outIndex = offset;
@@ -688,7 +688,7 @@ namespace IntegrationCore
                     break;
 
                 //Parse content which is printer copy
-                case 14671931:
+                case 0xDFE03B:
                     //Read printer copy value
                     int printerCopy = UtilGMP.ConvertBcdToInt(data, offset, tagLen);
 

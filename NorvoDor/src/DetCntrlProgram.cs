@@ -1783,44 +1783,44 @@ namespace NorvoDor
         /// </summary>
         private void btnRemove_Click(object sender, EventArgs e)
         {
-           int headItems = 0;
+           int settingsMask = 0;
 
             if (this.chkVatVersion.Checked)
-                headItems = headItems + 4;
+                settingsMask = settingsMask + (int)SettingItem.VatgroupVersion;
  
             if (this.chkSectionVersion.Checked)
-                headItems = headItems + 2;
+                settingsMask = settingsMask + (int)SettingItem.SectionVersion;
               
             if (this.chkProductVersion.Checked)
-                headItems = headItems + 1;
+                settingsMask = settingsMask + (int)SettingItem.ProductVersion;
 
             if (this.chkVatGroups.Checked)
-                headItems = headItems + 32;
+                settingsMask = settingsMask + (int)SettingItem.Vatgroup;
 
             if (this.chkSection.Checked)
-                headItems = headItems + 16;
+                settingsMask = settingsMask + (int)SettingItem.Section;
 
             if (this.chkProducts.Checked)
-                headItems = headItems + 8;
+                settingsMask = settingsMask + (int)SettingItem.Product;
 
             if (this.chkRcptHeader.Checked)
-                headItems = headItems + 64;
+                settingsMask = settingsMask + (int)SettingItem.ReceiptHeader;
 
             if (this.chkCashiers.Checked)
-                headItems = headItems + 128;
+                settingsMask = settingsMask + (int)SettingItem.Cashier;
 
             if (this.chkExchanges.Checked)
-                headItems = headItems + 256;
+                settingsMask = settingsMask + (int)SettingItem.Exchange;
 
             if (this.chkOtherPayTypes.Checked)
-                headItems = headItems + 512;
+                settingsMask = settingsMask + (int)SettingItem.OtherPayments;
 
             if (this.chkOtherSettings.Checked)
-                headItems = headItems + 1024;
+                settingsMask = settingsMask + (int)SettingItem.OtherSettings;
 
             // The mask is passed as a plain int, so the bit values above must match what
             // RemoveSettings expects.
-            CoreApi.GetInstance().RemoveSettings(headItems);
+            CoreApi.GetInstance().RemoveSettings(settingsMask);
         }
 
         /// <summary>

@@ -1649,7 +1649,7 @@ namespace NorvoDor
                 case Keys.Decimal:
                     break;
                 case Keys.Separator:
-                    txtInput.Text = txtInput.Text += ',';
+                    txtInput.Text += ',';
 
                     break;
                 case Keys.Multiply:
@@ -1658,7 +1658,7 @@ namespace NorvoDor
                     //OEM keyleri bazen keyCode bazende keyValue verebiliyor
                     if (keyValue == 190 || keyValue == 188)
                     {
-                        txtInput.Text = txtInput.Text += ',';
+                        txtInput.Text += ',';
                     }
                     break;
 
@@ -1727,7 +1727,7 @@ namespace NorvoDor
         }
         private void btnDecimal_Click(object sender, EventArgs e)
         {
-            txtInput.Text = txtInput.Text += ',';
+            txtInput.Text += ',';
         }
         /// <summary>
         /// Arms the next discount or surcharge press to apply to the whole subtotal.

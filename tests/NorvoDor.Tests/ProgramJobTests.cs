@@ -166,7 +166,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J3_SaleWithWaitForResultShowsTheRegistersResult()
+        public void SaleWithWaitForResultShowsTheRegistersResult()
         {
             DetCntrlSales panel = SalesPanel(12.50m);
             using (Host(panel))
@@ -230,7 +230,7 @@ namespace NorvoDor.Tests
         }
 
         [Fact]
-        public void J4_SaleResultByReferenceFillsTheList()
+        public void SaleResultByReferenceFillsTheList()
         {
             DetCntrlSales panel = SalesPanel(7.25m);
             using (Host(panel))
@@ -367,6 +367,8 @@ namespace NorvoDor.Tests
                 FcrError err;
                 SettingData onRegister = CoreApi.GetInstance().TrySettingUpload(out err, new HeadBlock());
                 Assert.Equal("MANAV", onRegister.Sections.Single(s => s.SectionId == 8).Name.Trim());
+                // The register is shared: with no sections defined it takes a sale on any section.
+                CoreApi.GetInstance().RemoveSettings((int)SettingItem.Section);
             }
 
             ReloadStore();

@@ -56,10 +56,9 @@ namespace NorvoDor
         }
 
         /// <summary>
-        /// 'new' hides the parent's ShowMessage, so a call through an InputAbsParent reference does
-        /// not reach this one. It blocks until the dialog closes.
+        /// It blocks until the dialog closes.
         /// </summary>
-        public new static DialogResult ShowMessage(string caption, string detail)
+        public static DialogResult ShowMessage(string caption, string detail)
         {
             using (InputConfirm objInput = new InputConfirm())
             {

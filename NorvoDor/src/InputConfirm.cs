@@ -51,7 +51,6 @@ namespace NorvoDor
 
         public void SetCustoms(string caption, string message)
         {
-            this.Text = caption;
             this.lblDescription.Text = message;
         }
 
